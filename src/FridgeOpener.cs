@@ -1,0 +1,141 @@
+using System.Collections;
+using System.Collections.Generic;
+using System;
+using UnityEngine;
+using UnityEngine.UI;
+using UnityEngine.SceneManagement;
+using UnityEngine.Advertisements;
+using System.Xml.Serialization;
+using UnityEngine.Events;
+
+public class FridgeOpener : MonoBehaviour
+{
+    public bool FridgeOpened;
+    public Transform IKPos, ClosingIkPos;
+    public TweenRotation FridgeDoorTween;
+    public GameObject ClosingTagObject;
+
+    private OpenningObject curObjectOpenning;
+    private OpenningObjectInfo curObject;
+
+    [Header("Internal Use")]
+    public ChefController myController;
+
+    Coroutine one, two, three, four;
+
+	// Use this for initialization
+	void Start ()
+    {
+        myController = GetComponent<ChefController>();
+	}
+
+    /// <summary>
+    /// Takes the door from the hit collider's parents; a collider with no OpenningObject above it
+    /// fails on the next line.
+    /// </summary>
+    public void OpenOrClose(bool left, RaycastHit hit)
+    {
+        curObjectOpenning = hit.collider.GetComponentInParent<OpenningObject>();
+        curObject = curObjectOpenning.Info;
+        StartCoroutine(FridgeOpening(left));
+    }
+
+    IEnumerator FridgeOpening(bool left)
+    {
+        if (left)
+        {
+            // Reach for the closing point when the door is open and the opening point when it is
+            // shut.
+            myController.leftStickTarget = curObject.FridgeOpened ? curObject.ClosingIkPos : curObject.IKPos;
+
+            // Earlier reach coroutines are stopped so two lerps never fight over the same weight;
+            // one and two are always set together.
+            if (one != null)
+            {
+                myController.StopCoroutine(one);
+                myController.StopCoroutine(two);
+            }
+            one = myController.StartCoroutine(myController.leftLerpValue(1, 1f, 0.01f));
+            two = myController.StartCoroutine(myController.LerpLeftRWeight(1, 1f, 0.01f));
+            myController.StartCoroutine(myController.LeanForward(true, myController.leftStickTarget));
+            // Door moves only after the one second the hand takes to reach it.
+            yield return new WaitForSeconds(1f);
+
+            if(!curObject.FridgeOpened)
+            {
+                // Reset before playing forward so the swing starts from the closed pose.
+                curObjectOpenning.TweenResetToBegining();
+                curObjectOpenning.TweenPlayForward();
+                curObject.FridgeOpened = true;
+                if(curObject.ClosingTagObject != null)
+                    curObject.ClosingTagObject.tag = "Fridge";
+            }
+            else
+            {
+                curObjectOpenning.TweenPlayReverse();
+                curObject.FridgeOpened = false;
+                if (curObject.ClosingTagObject != null)
+                    curObject.ClosingTagObject.tag = "Untagged";
+            }
+
+            myController.StopCoroutine(one);
+            myController.StopCoroutine(two);
+            // Release over two seconds, slower than the one second reach.
+            one = myController.StartCoroutine(myController.leftLerpValue(0, 2f, 0.01f));
+            two = myController.StartCoroutine(myController.LerpLeftRWeight(0, 2f, 0.01f));
+        }
+        else
+        {
+            myController.rightStickTarget = curObject.FridgeOpened ? curObject.ClosingIkPos : curObject.IKPos;
+
+            if (three != null)
+            {
+                myController.StopCoroutine(three);
+                myController.StopCoroutine(four);
+            }
+            three = myController.StartCoroutine(myController.LerpValue(1, 1f, 0.01f));
+            four = myController.StartCoroutine(myController.LerpRightRWeight(1, 1f, 0.01f));
+            myController.StartCoroutine(myController.LeanForward(false, myController.rightStickTarget));
+            yield return new WaitForSeconds(1f);
+
+            if (!curObject.FridgeOpened)
+            {
+                curObjectOpenning.TweenResetToBegining();
+                curObjectOpenning.TweenPlayForward();
+                curObject.FridgeOpened = true;
+                if (curObject.ClosingTagObject != null)
+                    curObject.ClosingTagObject.tag = "Fridge";
+            }
+            else
+            {
+                curObjectOpenning.TweenPlayReverse();
+                curObject.FridgeOpened = false;
+                if (curObject.ClosingTagObject != null)
+                    curObject.ClosingTagObject.tag = "Untagged";
+            }
+
+            myController.StopCoroutine(three);
+            myController.StopCoroutine(four);
+            three = myController.StartCoroutine(myController.LerpValue(0, 2f, 0.01f));
+            four = myController.StartCoroutine(myController.LerpRightRWeight(0, 2f, 0.01f));
+        }
+
+        // Targets are cleared after one more second, partway through the two second release, and
+        // both sides are cleared whichever hand was used.
+        yield return new WaitForSeconds(1f);
+        myController.leftStickTarget = null;
+        myController.rightStickTarget = null;
+    }
+}
+
+[System.Serializable]
+public class RequiredIngredients
+{
+    public bool added;
+    public string RecipeIng;
+    public bool Dummy;
+    public GameObject Hint;
+    public string Guidence;
+
+    public UnityEvent OnIngredientAdd;
+}

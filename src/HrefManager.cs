@@ -1,0 +1,24 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+public class HrefManager : MonoBehaviour {
+
+	public List<HyperLinkDetails> hyperLinkDetails = new List<HyperLinkDetails>();
+	void Start () {
+		// Requires a TextPic on this GameObject, and Start runs once, so this subscribes only on
+		// first enable.
+		this.gameObject.GetComponent<UnityEngine.UI.Extensions.TextPic>().onHrefClick.AddListener(OnHrefClick);
+	}
+
+	private void OnDisable()
+	{
+		this.gameObject.GetComponent<UnityEngine.UI.Extensions.TextPic>().onHrefClick.RemoveListener(OnHrefClick);
+	}
+
+
+	void OnHrefClick(string hrefName)
+	{
+	}
+
+
+}

@@ -1,0 +1,98 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// Moves the holding hand's IK toward a spread pose, then starts IngredientToSpread dropping until
+/// EndSpreading.
+/// </summary>
+public class IngredientSpread : MonoBehaviour
+{
+    public Transform LeftIkPos, RightIkPos;
+    public IngredientToSpread ingToSprd;
+    public ChefController myController;
+    private Coroutine one, two, three, four;
+    private bool spreading = false;
+
+    // Start is called before the first frame update
+    void Start()
+    {
+        myController = GetComponent<ChefController>();
+    }
+
+    public void SpreadIngredients()
+    {
+        StartCoroutine(SpreadProcessing());
+    }
+
+    IEnumerator SpreadProcessing()
+    {
+        // if left hand is holding the spreading plate
+        if (myController.leftCurPicked != null && myController.leftCurPicked.GetComponent<IngredientToSpread>())
+        {
+            // The left hand is checked first, so if both hands hold a spreader, the left one is
+            // used.
+            ingToSprd = myController.leftCurPicked.GetComponent<IngredientToSpread>();
+            myController.leftStickTarget = LeftIkPos;
+            // Runs on myController, so EndSpreading can stop it through the same component.
+            one = myController.StartCoroutine(myController.leftLerpValue(1, 3, 0.01f));
+            // Set before waiting, so EndSpreading during the hand lerp still stops it.
+            spreading = true;
+            yield return one;
+            ingToSprd.Spread(true);
+            LeftIkPos.GetComponent<Animator>().enabled = true;
+            yield break;
+        }
+
+        if (myController.curPicked != null && myController.curPicked.GetComponent<IngredientToSpread>())
+        {
+            ingToSprd = myController.curPicked.GetComponent<IngredientToSpread>();
+            myController.rightStickTarget = RightIkPos;
+            three = myController.StartCoroutine(myController.LerpValue(1, 3, 0.01f));
+            spreading = true;
+            yield return three;
+            ingToSprd.Spread(true);
+            RightIkPos.GetComponent<Animator>().enabled = true;
+            yield break;
+        }
+
+        // Reached only when neither hand holds an IngredientToSpread.
+        WarningText.warning.ShowWarning("Pick Up Any Ingredient First.", 2);
+    }
+
+    public void EndSpreading()
+    {
+        // Repeated calls, or calls without a started spread, do nothing.
+        if (!spreading)
+        {
+            return;
+        }
+
+        if(ingToSprd!=null)
+        {
+            if (one != null)
+            {
+                myController.StopCoroutine(one);
+            }
+
+            if (three != null)
+            {
+                myController.StopCoroutine(three);
+            }
+
+
+            spreading = false;
+            // Dropping halts at the spreader's next wake-up, not instantly.
+            ingToSprd.Spread(false);
+            RightIkPos.GetComponent<Animator>().enabled = false;
+            LeftIkPos.GetComponent<Animator>().enabled = false;
+
+            // Both hands are lerped back and both targets are cleared, whichever hand was used.
+            myController.StartCoroutine(myController.LerpValue(0, 3, 0.01f));
+            myController.StartCoroutine(myController.leftLerpValue(0, 3, 0.01f));
+            myController.leftStickTarget = null;
+            myController.rightStickTarget = null;
+        }
+    }
+
+}

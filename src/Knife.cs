@@ -1,0 +1,14 @@
+using UnityEngine;
+
+/// <summary>
+/// Has no behaviour of its own. Start is empty.
+/// </summary>
+public class Knife : MonoBehaviour
+{
+    // Start is called before the first frame update
+    void Start()
+    {
+        
+    }
+    
+}

@@ -1,0 +1,110 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// Drives the chef's IK so a held sauce bottle is poured; the left hand is checked before the
+/// right.
+/// </summary>
+public class SauceControl : MonoBehaviour
+{
+    public Transform LeftIkPos; // reference to ik pivot transform to show the human pouring
+    public Transform RightIkPos;
+    public Sauce sauce;    //declaration of the Sauce component to interact with
+    public bool saucing = false;   //flag for checking saucing 
+    public ChefController myController;
+    public Choping myChopingController;
+    private Coroutine one;
+    private Coroutine two;
+    private Coroutine three;
+    private Coroutine four;
+    // Start is called before the first frame update
+    void Start()
+    {   
+        myController = GetComponent<ChefController>();
+        myChopingController = GetComponent<Choping>();
+    }
+
+    public void SuacingCall(){
+        StartCoroutine(SaucingProcess());
+    }
+
+    /// <summary>
+    /// Stops the raise coroutines on myController, because that is where they were started, then
+    /// lerps all four IK weights back to zero.
+    /// </summary>
+    public void EndSaucing(){
+        if(!saucing){
+            return;
+        }
+        if(one != null){
+            myController.StopCoroutine(one);
+        }
+        if(two != null){
+            myController.StopCoroutine(two);
+        }
+        if(three != null){
+            myController.StopCoroutine(three);
+        }
+        if(four != null){
+            myController.StopCoroutine(four);
+        }
+        saucing = false;
+        sauce.PourSauce(false);
+        myController.StartCoroutine(myController.LerpValue(0,3,0.01f));
+        myController.StartCoroutine(myController.LerpRightRWeight(0,3,0.01f));
+        myController.StartCoroutine(myController.leftLerpValue(0,3,0.01f));
+        myController.StartCoroutine(myController.LerpLeftRWeight(0,3,0.01f));
+        GeneralMethods.ChangeLayer(gameObject, "Camera2", true);
+        myController.leftStickTarget = null;
+        myController.rightStickTarget = null;
+        myChopingController.SetOrignalHierarchy();
+    }
+    /// <summary>
+    /// Pouring starts only after the rotation-weight lerp finishes, so the hand is in place before
+    /// the stream shows.
+    /// </summary>
+    private IEnumerator SaucingProcess(){
+        if(myController.leftCurPicked != null && myController.leftCurPicked.GetComponent<Sauce>() ){
+            myChopingController.fpsController.SetRotation(Quaternion.Euler(new Vector3(0,-90,0)));
+            myChopingController.SetChoppingHierarchy();
+            GeneralMethods.ChangeLayer(gameObject, "Camera1", true);
+            sauce = myController.leftCurPicked.GetComponent<Sauce>();
+            myController.leftStickTarget = LeftIkPos;
+            // Stops earlier lerps on the same hand so two lerps never fight over one weight.
+            if(one != null){
+                myController.StopCoroutine(one);
+            }
+            if(two != null){
+                myController.StopCoroutine(two);
+            }
+            one = myController.StartCoroutine(myController.leftLerpValue(1,3,0.01f));
+            two = myController.StartCoroutine(myController.LerpLeftRWeight(1,1.5f,0.01f));
+            saucing = true;
+            yield return two;
+            sauce.PourSauce(true);
+            
+        }else if(myController.curPicked != null && myController.curPicked.GetComponent<Sauce>() ){
+            myChopingController.fpsController.SetRotation(Quaternion.Euler(new Vector3(0,-90,0)));
+            myChopingController.SetChoppingHierarchy();
+            GeneralMethods.ChangeLayer(gameObject, "Camera1", true);
+            sauce = myController.curPicked.GetComponent<Sauce>();
+            myController.rightStickTarget = RightIkPos;
+            if(three != null){
+                myController.StopCoroutine(three);
+            }
+            if(four != null){
+                myController.StopCoroutine(four);
+            }
+            three = myController.StartCoroutine(myController.LerpValue(1,3,0.01f));
+            four = myController.StartCoroutine(myController.LerpRightRWeight(1,1.5f,0.01f));
+            saucing = true;
+            yield return four;
+            sauce.PourSauce(true);
+        }else {
+            WarningText.warning.ShowWarning("Pick Up A Sauce Bottle First", 2f);
+        }
+        
+        
+    }
+}
