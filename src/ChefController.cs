@@ -366,7 +366,7 @@ public class ChefController : MonoBehaviour
     /// Leans the whole body toward a distant target, holds it for middleDilay seconds, then returns
     /// to where it started.
     /// </summary>
-    public IEnumerator LeanForward(bool leftHand, Transform targetPosition, float middleDilay)
+    public IEnumerator LeanForward(bool leftHand, Transform targetPosition, float middleDilay = 0)
     {
         Vector3 curPos = transform.localPosition;
         if (leftHand)

@@ -22,3 +22,10 @@ public class HrefManager : MonoBehaviour {
 
 
 }
+
+[System.Serializable]
+public class HyperLinkDetails
+{
+	public string name;
+	public string url;
+}

@@ -68,7 +68,7 @@ public class Pickable : MonoBehaviour
         float PositionSpeed = 0.5f;
       
         // Moves at 0.5 units per second in local space until within 0.01 of the hold pose.
-        while (!(GeneralMethods.SharpApproximation(transform.localPosition, InHandTransform.localPosition, 0.01f)))
+        while (!(GeneralMethods.ComparePosition(transform.localPosition, InHandTransform.localPosition, 0.01f)))
         {
             transform.localPosition = Vector3.MoveTowards(transform.localPosition, InHandTransform.localPosition, PositionSpeed*Time.deltaTime);
             yield return null;
