@@ -42,6 +42,16 @@ public class EnvoirnmentSelection : MonoBehaviour
     {
     }
 
+    void OnEnable()
+    {
+        ConsoliAds.onRewardedVideoAdCompletedEvent += UnlockNextLevel;
+    }
+
+    void OnDisable()
+    {
+        ConsoliAds.onRewardedVideoAdCompletedEvent -= UnlockNextLevel;
+    }
+
     void Start()
     {
         // PlayerPrefs management for OnOFF volume
@@ -133,6 +143,7 @@ public class EnvoirnmentSelection : MonoBehaviour
 
     public void WatchVideoToUnlockLevel()
     {
+        ConsoliAds.Instance.ShowRewardedVideo(2);
     }
 
     public void UnlockNextLevel()

@@ -18,7 +18,8 @@ public class Manager : MonoBehaviour {
 
     public enum RewardType
     {
-        AddCustomerWaitTime
+        AddCustomerWaitTime,
+        ResumeLevel
     }
 
     public int LevelNum;
@@ -264,6 +265,9 @@ public class Manager : MonoBehaviour {
 
                 GameAnalyticsSDK.GameAnalytics.NewDesignEvent("UI_Navigation:GamePlay_Screen:Watch_Video_To_AddMore_Wait_To_Customer_Offer_Reward_Taken", LevelNum);
                 break;
+            case RewardType.ResumeLevel:
+                ResumeLevel();
+                break;
             default:
                 break;
         }
@@ -358,6 +362,8 @@ public class Manager : MonoBehaviour {
     }
     public void WatchVideoToResume()
     {
+        curReward = RewardType.ResumeLevel;
+        ConsoliAds.Instance.ShowRewardedVideo(6);
     }
 
     public void ResumeLevel()

@@ -32,6 +32,15 @@ static class Game
         return Manager.manager;
     }
 
+    /// <summary>Loads the level-selection screen and wakes it.</summary>
+    public static EnvoirnmentSelection Selection()
+    {
+        SceneManager.LoadScene("LevelSelection");
+        Engine.Step();
+        Engine.Step();
+        return UnityEngine.Object.FindObjectsOfType<EnvoirnmentSelection>()[0];
+    }
+
     /// <summary>What the action writes to the console (Debug.Log, OpenURL, the services).</summary>
     public static string Console(Action action)
     {
