@@ -185,9 +185,9 @@ public static class Scenes
         for (int c = 0; c < 3; c++)
         {
             var customer = customers.AddComponent<CustomerOnOff>();
-            customer.NumOfGroupsToOn = 1;
-            customer.groups = new Group[2];
-            for (int g = 0; g < 2; g++)
+            customer.NumOfGroupsToOn = 2;
+            customer.groups = new Group[3];
+            for (int g = 0; g < 3; g++)
             {
                 var table = Make("Table " + c + "." + g, customers.transform);
                 var group = customer.groups[g] = new Group { Customers = new[] { Make("Customer", table.transform, false) } };

@@ -228,6 +228,8 @@ public class Manager : MonoBehaviour {
 
     public void WatchVideoToAddCustomerWaitTime()
     {
+        curReward = RewardType.AddCustomerWaitTime;
+        ConsoliAds.Instance.ShowRewardedVideo(6);
     }
 
     public void CencelVideoToAddCustomerWaitTime()
@@ -240,6 +242,7 @@ public class Manager : MonoBehaviour {
 
     public void SelfCallReward()
     {
+        RewardFunction();
     }
 
     /// <summary>

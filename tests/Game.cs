@@ -41,6 +41,16 @@ static class Game
         return UnityEngine.Object.FindObjectsOfType<EnvoirnmentSelection>()[0];
     }
 
+    /// <summary>Steps the engine until the condition holds, which must come within the time given.</summary>
+    public static void Until(Func<bool> condition, float seconds)
+    {
+        for (int steps = 0; !condition(); steps++)
+        {
+            Assert.True(steps * 0.02f < seconds, "not within " + seconds + " s");
+            Engine.Step();
+        }
+    }
+
     /// <summary>What the action writes to the console (Debug.Log, OpenURL, the services).</summary>
     public static string Console(Action action)
     {
