@@ -21,6 +21,9 @@ public static class Scenes
     {
         var made = new GameObject(name);
         made.transform.parent = parent;
+        made.transform.localPosition = Vector3.zero;
+        made.transform.localRotation = Quaternion.identity;
+        made.transform.localScale = Vector3.one;
         made.SetActive(active);
         return made;
     }

@@ -235,6 +235,8 @@ public class ChefController : MonoBehaviour
 
           if(leftHandRLerp != null)
           leftHandRLerp = StartCoroutine(LerpLeftRWeight(0f,1f,0.1f));
+          yield return leftHandPLerp;
+          leftStickTarget = null;
         
     }
 
@@ -266,6 +268,8 @@ public class ChefController : MonoBehaviour
 
           if(rightHandRLerp != null)
           rightHandRLerp = StartCoroutine(LerpRightRWeight(0f,1f,0.1f));
+          yield return rightHandPLerp;
+          rightStickTarget = null;
         
     }
 

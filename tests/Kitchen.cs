@@ -1,0 +1,106 @@
+using UnityEngine;
+using UnityEngine.Events;
+using UnityEngine.UI;
+using UnityStandardAssets.Characters.FirstPerson;
+
+/// <summary>The chef's rig as a kitchen scene holds it, in the gameplay scene: the player with
+/// its FirstPersonController and collider, the chef under it with its Animator and hand bones
+/// (tagged PickingHand, on the held-items layer), the main camera, and a crosshair per hand.</summary>
+class Kitchen
+{
+    public Manager manager;
+    public FirstPersonController player;
+    public ChefController chef;
+    public Transform rightHand, leftHand;
+    public CrossHair right, left;
+    public Transform counter;
+
+    public static int WorldLayers => (1 << 0) | (1 << LayerMask.NameToLayer("Camera1"));
+
+    public Kitchen(int level = 1)
+    {
+        manager = Game.Play(level);
+        player = Scenes.Add<FirstPersonController>("Player");
+        player.tag = "Player";
+        var body = player.gameObject.AddComponent<BoxCollider>();
+        body.size = new Vector3(0.5f, 2, 0.5f);
+        body.center = new Vector3(0, 1, 0);
+        chef = Scenes.Add<ChefController>("Chef", player.transform);
+        chef.rightHandBentRange = 2;
+        var animator = chef.gameObject.AddComponent<Animator>();
+        chef.gameObject.AddComponent<FridgeOpener>();
+        var camera = Scenes.Add<Camera>("Main Camera", chef.transform);
+        camera.tag = "MainCamera";
+        camera.transform.localPosition = new Vector3(0, 1.6f, 0);
+        rightHand = Hand("Right Hand", 0.3f, out chef.InhandObjects);
+        leftHand = Hand("Left Hand", -0.3f, out chef.leftInhandObjects);
+        animator.SetIKBone(AvatarIKGoal.RightHand, rightHand);
+        animator.SetIKBone(AvatarIKGoal.LeftHand, leftHand);
+        right = CrossHair("Right CrossHair", false);
+        left = CrossHair("Left CrossHair", true);
+        counter = Scenes.Make("Counter").transform;
+    }
+
+    Transform Hand(string name, float side, out Transform[] holds)
+    {
+        var hand = Scenes.Make(name, chef.transform);
+        hand.tag = "PickingHand";
+        hand.layer = LayerMask.NameToLayer("Camera2");
+        hand.AddComponent<BoxCollider>().isTrigger = true;
+        hand.GetComponent<BoxCollider>().size = new Vector3(0.1f, 0.1f, 0.1f);
+        hand.transform.localPosition = new Vector3(side, 1.2f, 0.3f);
+        holds = new Transform[13];
+        for (int i = 0; i < holds.Length; i++)
+        {
+            holds[i] = Scenes.Make("Hold " + i, hand.transform).transform;
+            holds[i].localPosition = new Vector3(0, 0, 0.1f);
+        }
+        return hand.transform;
+    }
+
+    CrossHair CrossHair(string name, bool leftHand)
+    {
+        var aim = new GameObject(name, typeof(RectTransform)).AddComponent<CrossHair>();
+        aim.leftCrosshair = leftHand;
+        aim.HittingMask = WorldLayers;
+        aim.controller = chef;
+        aim.crossHair = aim.gameObject.AddComponent<Image>();
+        aim.NormalClr = Color.white;
+        aim.PickableClr = new Color(0, 1, 0, 1);
+        aim.DropableClr = new Color(0, 0, 1, 1);
+        aim.PickBtn = Scenes.Add<Button>("Pick", aim.transform, false);
+        aim.PickBtn.gameObject.AddComponent<Image>();
+        aim.PickSpr = new Sprite();
+        aim.DropSpr = new Sprite();
+        aim.BrnrBtn = Scenes.Make("Burner", aim.transform, false);
+        aim.FridgeBtn = Scenes.Make("Fridge", aim.transform, false);
+        aim.curAimmingObj = Scenes.Add<Text>("Aiming", aim.transform);
+        aim.fridgeOpener = chef.GetComponent<FridgeOpener>();
+        return aim;
+    }
+
+    /// <summary>A box in the world at a position, with a tag, under a parent.</summary>
+    public T Item<T>(string name, Vector3 position, string tag = "Pickable", float size = 0.2f, Transform parent = null) where T : Component
+    {
+        var item = Scenes.Add<BoxCollider>(name, parent ?? counter);
+        item.size = new Vector3(size, size, size);
+        item.tag = tag;
+        item.transform.position = position;
+        return item.GetComponent<T>() ?? item.gameObject.AddComponent<T>();
+    }
+
+    /// <summary>Turns the player to look along a yaw, as the player would.</summary>
+    public void Look(float yaw)
+    {
+        player.SetRotation(Quaternion.Euler(0, yaw, 0));
+        Engine.Step();
+    }
+
+    public static UnityEvent Counting(out int[] count)
+    {
+        var calls = count = new int[1];
+        var unityEvent = new UnityEvent();
+        unityEvent.AddListener(() => calls[0]++);
+        return unityEvent;
+    }
+}
