@@ -53,8 +53,8 @@ namespace UnityEngine
             if (Time.timeScale > 0)
             {
                 CallAll("FixedUpdate");
-                TriggerPass();
                 foreach (var body in Live<Rigidbody>()) body.transform.position += body.velocity * Time.deltaTime;
+                TriggerPass();
             }
             CallAll("Update");
             foreach (var co in coroutines.ToArray())

@@ -79,6 +79,49 @@ class Kitchen
         return aim;
     }
 
+    public Choping chopping;
+    public SauceControl saucing;
+    public IngredientSpread spreading;
+
+    /// <summary>The chef's tools, with the buttons and IK points the kitchen gives them.</summary>
+    public Kitchen Tools()
+    {
+        chopping = chef.gameObject.AddComponent<Choping>();
+        chopping.choppingBtn = Scenes.Make("Chop");
+        chopping.endBtn = Scenes.Make("End Chopping");
+        chopping.SliceBtn = Scenes.Make("Slice", null, false);
+        chopping.OnChopControlsOff = new[] { Scenes.Make("Joystick") };
+        chopping.leftCrossHair = left.gameObject;
+        chopping.rightCrossHair = right.gameObject;
+        chopping.EndActionBtnLevel1 = Scenes.Make("End Action");
+        chopping.EndActionBtnLevel5 = Scenes.Make("End Action 5");
+        chopping.leftHandPoint = Scenes.Make("Fruit Grip", chef.transform).transform;
+        chopping.rightHandPoint = Scenes.Make("Knife Grip", chef.transform).transform;
+        chopping.slicePositionCont = Scenes.Add<TweenPosition>("Stroke", chopping.rightHandPoint);
+        chopping.sliceRotationCont = chopping.slicePositionCont.gameObject.AddComponent<TweenRotation>();
+        chopping.slicePositionCont.enabled = chopping.sliceRotationCont.enabled = false;
+        chopping.slicePositionCont.duration = chopping.sliceRotationCont.duration = 0.2f;
+        chopping.Cameras = new[] { Camera.main.transform, Scenes.Make("UI Camera", chef.transform).transform };
+        saucing = chef.gameObject.AddComponent<SauceControl>();
+        saucing.LeftIkPos = Scenes.Make("Left Pour", chef.transform).transform;
+        saucing.RightIkPos = Scenes.Make("Right Pour", chef.transform).transform;
+        spreading = chef.gameObject.AddComponent<IngredientSpread>();
+        spreading.LeftIkPos = Scenes.Add<Animator>("Left Spread", chef.transform).transform;
+        spreading.RightIkPos = Scenes.Add<Animator>("Right Spread", chef.transform).transform;
+        spreading.LeftIkPos.GetComponent<Animator>().enabled = spreading.RightIkPos.GetComponent<Animator>().enabled = false;
+        Engine.Step();
+        return this;
+    }
+
+    /// <summary>An item left in a hand, as a finished pick leaves it.</summary>
+    public T Held<T>(string name, bool leftHand) where T : Component
+    {
+        var item = Item<Pickable>(name, new Vector3(0, 1.2f, 0.4f));
+        if (leftHand) chef.leftCurPicked = item;
+        else chef.curPicked = item;
+        return item.GetComponent<T>() ?? item.gameObject.AddComponent<T>();
+    }
+
     /// <summary>A box in the world at a position, with a tag, under a parent.</summary>
     public T Item<T>(string name, Vector3 position, string tag = "Pickable", float size = 0.2f, Transform parent = null) where T : Component
     {
