@@ -132,6 +132,61 @@ class Kitchen
         return item.GetComponent<T>() ?? item.gameObject.AddComponent<T>();
     }
 
+    /// <summary>A dish taking the ingredients of its recipe, each with a hint and guidance.</summary>
+    public Dish Dish(string name, Vector3 position, params string[] recipe)
+    {
+        var dish = Item<Dish>(name, position, "Dish", 0.5f);
+        dish.GetComponent<BoxCollider>().isTrigger = true;
+        dish.chef = chef;
+        dish.Recipee = new RequiredIngredients[recipe.Length];
+        for (int i = 0; i < recipe.Length; i++)
+            dish.Recipee[i] = new RequiredIngredients
+            {
+                RecipeIng = recipe[i],
+                Guidence = "Add " + recipe[i],
+                Hint = Scenes.Make(recipe[i] + " Hint", dish.transform, i == 0),
+                OnIngredientAdd = new UnityEvent(),
+            };
+        return dish;
+    }
+
+    /// <summary>An ingredient dropped from above into a dish.</summary>
+    public Ingredient Drop(string name, Dish into, bool enabled = true)
+    {
+        var ingredient = Item<Ingredient>(name, into.transform.position + new Vector3(0, 1, 0));
+        ingredient.name = name;
+        ingredient.enabled = enabled;
+        ingredient.gameObject.AddComponent<Rigidbody>().velocity = new Vector3(0, -4, 0);
+        return ingredient;
+    }
+
+    /// <summary>An oven with its trigger, sound and heat effect.</summary>
+    public Oven Oven(int index)
+    {
+        var oven = Item<Oven>("Oven", new Vector3(5, 1, 0), "Untagged", 1);
+        oven.ind = index;
+        oven.ovenTrigger = oven.GetComponent<BoxCollider>();
+        oven.ovenTrigger.isTrigger = true;
+        oven.BakingObject = new System.Collections.Generic.List<BakeObject>();
+        oven.OvenAudioSource = oven.gameObject.AddComponent<AudioSource>();
+        oven.particles = Scenes.Make("Heat", null, false);
+        return oven;
+    }
+
+    /// <summary>A work spot with its two buttons and particles.</summary>
+    public PlaceNHold Spot(string name, Vector3 position, bool active)
+    {
+        var spot = Item<PlaceNHold>(name, position, "Untagged", 1);
+        spot.GetComponent<BoxCollider>().isTrigger = true;
+        spot.AlternateBtns = new[] { Scenes.Make("Start", null, false), Scenes.Make("End", null, false) };
+        spot.particles = Scenes.Make("Particles");
+        spot.gameObject.SetActive(active);
+        return spot;
+    }
+
+    /// <summary>The one target the indicators point at.</summary>
+    public Transform Indicated => System.Linq.Enumerable.Single(manager.offScnInd.indicators).target;
+
     /// <summary>Turns the player to look along a yaw, as the player would.</summary>
     public void Look(float yaw)
     {

@@ -120,40 +120,22 @@ public class KitchenTests
         Assert.Equal(3, Drops());
     }
 
-    static Ingredient Falling(Kitchen kitchen, string name, Dish into, bool enabled = true)
-    {
-        var ingredient = kitchen.Item<Ingredient>(name, into.transform.position + new Vector3(0, 1, 0));
-        ingredient.name = name;
-        ingredient.enabled = enabled;
-        ingredient.gameObject.AddComponent<Rigidbody>().velocity = new Vector3(0, -4, 0);
-        return ingredient;
-    }
-
     [Fact]
     public void J21_BuildADish()
     {
         var kitchen = new Kitchen();
-        var dish = kitchen.Item<Dish>("Plate", new Vector3(3, 1, 0), "Dish", 0.5f);
-        dish.GetComponent<BoxCollider>().isTrigger = true;
-        dish.chef = kitchen.chef;
+        var dish = kitchen.Dish("Plate", new Vector3(3, 1, 0), "Bread", "Cheese", "Tomato");
         dish.indicatorOn = true;
         var added = new int[1];
-        dish.Recipee = new[] { "Bread", "Cheese", "Tomato" }.Select((name, i) => new RequiredIngredients
-        {
-            RecipeIng = name,
-            Guidence = "Add " + name,
-            Hint = Scenes.Make(name + " Hint", dish.transform, i == 0),
-            OnIngredientAdd = new UnityEvent(),
-        }).ToArray();
         foreach (var step in dish.Recipee) step.OnIngredientAdd.AddListener(() => added[0]++);
         Engine.Run(0.1f);
         Assert.Equal("Add Bread", Dialogue.DLG.curDlg);
 
-        Falling(kitchen, "Cheese", dish);
-        Falling(kitchen, "Bread", dish, enabled: false);
+        kitchen.Drop("Cheese", dish);
+        kitchen.Drop("Bread", dish, enabled: false);
         Engine.Run(0.5f);
         Assert.Equal(0, dish.curNumIng);
-        var bread = Falling(kitchen, "Bread", dish);
+        var bread = kitchen.Drop("Bread", dish);
         Engine.Run(0.5f);
         Assert.Equal(1, dish.curNumIng);
         Assert.Equal(dish.Recipee[0].Hint.transform.position, bread.transform.position);
@@ -164,12 +146,12 @@ public class KitchenTests
         Assert.Equal("Add Cheese", Dialogue.DLG.curDlg);
         Assert.Equal(1, added[0]);
 
-        kitchen.chef.curPicked = Falling(kitchen, "Cheese", dish).gameObject.AddComponent<Pickable>();
+        kitchen.chef.curPicked = kitchen.Drop("Cheese", dish).gameObject.AddComponent<Pickable>();
         Engine.Step();
         Assert.Equal(dish.Recipee[1].Hint.transform, kitchen.manager.offScnInd.indicators.Single().target);
         kitchen.chef.curPicked = null;
         Engine.Run(0.5f);
-        Falling(kitchen, "Tomato", dish);
+        kitchen.Drop("Tomato", dish);
         Engine.Run(0.5f);
         Assert.True(dish.recipePrepared);
         Assert.Equal(3, added[0]);
@@ -179,12 +161,7 @@ public class KitchenTests
     public void J22_Bake()
     {
         var kitchen = new Kitchen();
-        var oven = kitchen.Item<Oven>("Oven", new Vector3(5, 1, 0), "Untagged", 1);
-        oven.ovenTrigger = oven.GetComponent<BoxCollider>();
-        oven.ovenTrigger.isTrigger = true;
-        oven.BakingObject = new System.Collections.Generic.List<BakeObject>();
-        oven.OvenAudioSource = oven.gameObject.AddComponent<AudioSource>();
-        oven.particles = Scenes.Make("Heat", null, false);
+        var oven = kitchen.Oven(0);
         BakeObject Tray(string name, float time, int ovenIndex)
         {
             var item = kitchen.Item<BakeObject>(name, oven.transform.position);
