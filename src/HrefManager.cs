@@ -18,6 +18,9 @@ public class HrefManager : MonoBehaviour {
 
 	void OnHrefClick(string hrefName)
 	{
+		HyperLinkDetails link = hyperLinkDetails.Find(l => l.name == hrefName);
+		if (link != null)
+			Application.OpenURL(link.url);
 	}
 
 

@@ -730,6 +730,7 @@ public class Manager : MonoBehaviour {
 
     public void RemoveAds()
     {
+        IAPPlugin.BuyProduct("RemoveAds");
     }
 
     public void playEffect(AudioClip effect)
