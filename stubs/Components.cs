@@ -61,7 +61,6 @@ namespace UnityEngine
         public void SetBool(string name, bool value) => parameters[name] = value;
         public bool GetBool(string name) => parameters.TryGetValue(name, out var v) && (bool)v;
         public void SetInteger(string name, int value) => parameters[name] = value;
-        public int GetInteger(string name) => parameters.TryGetValue(name, out var v) ? (int)v : 0;
 
         /// <summary>Stand-in: the rig's bone for a goal; its pose now is its rest pose.</summary>
         public void SetIKBone(AvatarIKGoal goal, Transform bone) =>

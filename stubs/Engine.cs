@@ -345,7 +345,7 @@ namespace UnityEngine
         public static float timeScale { get; set; } = 1;
     }
 
-    public enum KeyCode { None = 0, Escape = 27, Space = 32 }
+    public enum KeyCode { Escape = 27, Space = 32 }
 
     public static class Input
     {

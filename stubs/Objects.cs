@@ -164,7 +164,6 @@ namespace UnityEngine
         public void InvokeRepeating(string methodName, float time, float repeatRate) =>
             Engine.timers.Add(new Engine.Timer { owner = this, method = methodName, at = Time.now + time, rate = repeatRate });
 
-        public void CancelInvoke() => Engine.timers.RemoveAll(t => ReferenceEquals(t.owner, this));
         public void CancelInvoke(string methodName) => Engine.timers.RemoveAll(t => ReferenceEquals(t.owner, this) && t.method == methodName);
     }
 

@@ -48,7 +48,6 @@ namespace UnityEngine.UI
     public class Button : MonoBehaviour
     {
         public bool interactable = true;
-        public UnityEvent onClick = new UnityEvent();
     }
 
     public class Scrollbar : MonoBehaviour
@@ -100,7 +99,6 @@ namespace UnityEngine.Events
     {
         readonly List<UnityAction> calls = new List<UnityAction>();
         public void AddListener(UnityAction call) => calls.Add(call);
-        public void RemoveListener(UnityAction call) => calls.Remove(call);
         public void Invoke() { foreach (var call in calls.ToArray()) call(); }
     }
 

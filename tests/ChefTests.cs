@@ -17,6 +17,7 @@ public class ChefTests
         Assert.Equal("Cup", kitchen.right.curAimmingObj.text);
 
         kitchen.right.PickBtnCall();
+        Assert.True(chef.animator.GetBool("Grab"));
         Engine.Run(0.5f);
         Assert.Same(kitchen.counter, cup.transform.parent);
         Game.Until(() => chef.rightHandOccupied, 2);
