@@ -18,10 +18,10 @@ static class Program
         SceneManager.LoadScene("LevelSelection");
         Engine.Run(1.1f);
         var selection = UnityEngine.Object.FindObjectsOfType<EnvoirnmentSelection>()[0];
+        bool Locked() => level > 1 && !selection.locks[level - 2].GetComponentInParent<UnityEngine.UI.Button>().interactable;
         // A locked level is opened the way the screen offers: a video for each level.
-        while (level > 1 && !selection.locks[level - 2].GetComponentInParent<UnityEngine.UI.Button>().interactable && selection.WathBtn.activeSelf)
-            selection.WatchVideoToUnlockLevel();
-        if (level > 1 && !selection.locks[level - 2].GetComponentInParent<UnityEngine.UI.Button>().interactable)
+        while (Locked() && selection.WathBtn.activeSelf) selection.WatchVideoToUnlockLevel();
+        if (Locked())
         {
             Console.WriteLine("Level " + level + " is locked.");
             return;
@@ -54,7 +54,12 @@ static class Program
 
     static void Show(string what, string now)
     {
-        if (now == null || (seen.TryGetValue(what, out var before) && before == now)) { if (now == null) seen.Remove(what); return; }
+        if (now == null)
+        {
+            seen.Remove(what);
+            return;
+        }
+        if (seen.TryGetValue(what, out var before) && before == now) return;
         seen[what] = now;
         Console.WriteLine($"[{Time.time,6:F2}] {what}: {now}");
     }
