@@ -149,11 +149,7 @@ public class ChefTests
     public void J25_WorkSpots()
     {
         var kitchen = new Kitchen();
-        var spot = Scenes.Add<PlaceNHold>("Saucing Spot");
-        spot.transform.position = new Vector3(0, 0, 3);
-        spot.gameObject.AddComponent<BoxCollider>().isTrigger = true;
-        spot.AlternateBtns = new[] { Scenes.Make("Start", null, false), Scenes.Make("End", null, false) };
-        spot.particles = Scenes.Make("Particles");
+        var spot = kitchen.Spot("Saucing Spot", new Vector3(0, 0, 3), true);
         spot.OnStartAction = Kitchen.Counting(out var started);
         spot.OnStartAction.AddListener(spot.Hold);
         spot.OnEndAction = Kitchen.Counting(out var ended);
