@@ -217,7 +217,6 @@ public class ChefController : MonoBehaviour
               StopCoroutine(leftHandPLerp);
               leftHandPLerp = StartCoroutine(leftLerpValue(1, 1f, 0.01f));
 
-              if(leftHandRLerp != null)
               leftHandRLerp = StartCoroutine(LerpLeftRWeight(1f,1f,0.1f));
 
 
@@ -233,7 +232,6 @@ public class ChefController : MonoBehaviour
               StopCoroutine(leftHandPLerp);
           leftHandPLerp = StartCoroutine(leftLerpValue(0f, 1f, 0.01f));
 
-          if(leftHandRLerp != null)
           leftHandRLerp = StartCoroutine(LerpLeftRWeight(0f,1f,0.1f));
           yield return leftHandPLerp;
           leftStickTarget = null;
@@ -249,7 +247,6 @@ public class ChefController : MonoBehaviour
               StopCoroutine(rightHandPLerp);
           rightHandPLerp = StartCoroutine(LerpValue(1, 1f, 0.01f));
 
-          if(rightHandRLerp != null)
           rightHandRLerp = StartCoroutine(LerpRightRWeight(1f,1f,0.1f));
 
 
@@ -266,7 +263,6 @@ public class ChefController : MonoBehaviour
               StopCoroutine(rightHandPLerp);
           rightHandPLerp = StartCoroutine(LerpValue(0f, 1f, 0.01f));
 
-          if(rightHandRLerp != null)
           rightHandRLerp = StartCoroutine(LerpRightRWeight(0f,1f,0.1f));
           yield return rightHandPLerp;
           rightStickTarget = null;
@@ -312,6 +308,10 @@ public class ChefController : MonoBehaviour
 
     public IEnumerator LerpValue(float target, float speed, float sharpThreshold)
     {
+        // Stops the lerp running on this weight, kept in rightHandPLerp; every caller keeps the new
+        // one there, so two lerps never pull one weight.
+        if (rightHandPLerp != null)
+            StopCoroutine(rightHandPLerp);
         float curValue = rightHandPWeight;
         // The weight moves a fraction of the remaining gap each frame, so it approaches the target
         // without reaching it. The loop ends once within sharpThreshold. From 0 toward 1 at speed
@@ -330,6 +330,8 @@ public class ChefController : MonoBehaviour
 
     public IEnumerator LerpRightRWeight(float target, float speed, float sharpThreshold)
     {
+        if (rightHandRLerp != null)
+            StopCoroutine(rightHandRLerp);
         float curValue = rightHandRWeight;
         while (Mathf.Abs(rightHandRWeight - target) > sharpThreshold)
         {
@@ -342,6 +344,8 @@ public class ChefController : MonoBehaviour
 
     public IEnumerator LerpLeftRWeight(float target, float speed, float sharpThreshold)
     {
+        if (leftHandRLerp != null)
+            StopCoroutine(leftHandRLerp);
         float curValue = leftHandRWeight;
         while (Mathf.Abs(leftHandRWeight - target) > sharpThreshold)
         {
@@ -354,6 +358,8 @@ public class ChefController : MonoBehaviour
 
     public IEnumerator leftLerpValue(float target, float speed, float sharpThreshold)
     {
+        if (leftHandPLerp != null)
+            StopCoroutine(leftHandPLerp);
         float curValue = leftHandPWeight;
         while (Mathf.Abs(leftHandPWeight - target) > sharpThreshold)
         {

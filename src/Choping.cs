@@ -119,10 +119,10 @@ public class Choping : MonoBehaviour
         myController.rightStickTarget = rightHandPoint;
         // The four lerp handles are kept so EndChoping can stop them before lerping the same
         // weights back to 0.
-        one = myController.StartCoroutine(myController.LerpValue(1f, 1, 0.01f));
-        two = myController.StartCoroutine(myController.leftLerpValue(1f, 1, 0.01f));
-        three = myController.StartCoroutine(myController.LerpRightRWeight(1f, 1, 0.01f));
-        four = myController.StartCoroutine(myController.LerpLeftRWeight(1f, 1, 0.01f));
+        one = myController.rightHandPLerp = myController.StartCoroutine(myController.LerpValue(1f, 1, 0.01f));
+        two = myController.leftHandPLerp = myController.StartCoroutine(myController.leftLerpValue(1f, 1, 0.01f));
+        three = myController.rightHandRLerp = myController.StartCoroutine(myController.LerpRightRWeight(1f, 1, 0.01f));
+        four = myController.leftHandRLerp = myController.StartCoroutine(myController.LerpLeftRWeight(1f, 1, 0.01f));
         chopping = true;
         leftCrossHair.SetActive(false);
         rightCrossHair.SetActive(false);
@@ -172,10 +172,10 @@ public class Choping : MonoBehaviour
         myController.StopCoroutine(two);
         myController.StopCoroutine(three);
         myController.StopCoroutine(four);
-        myController.StartCoroutine(myController.LerpValue(0f, 2, 0.01f));
-        myController.StartCoroutine(myController.leftLerpValue(0f, 2, 0.01f));
-        myController.StartCoroutine(myController.LerpRightRWeight(0f, 2, 0.01f));
-        myController.StartCoroutine(myController.LerpLeftRWeight(0f, 2, 0.01f));
+        myController.rightHandPLerp = myController.StartCoroutine(myController.LerpValue(0f, 2, 0.01f));
+        myController.leftHandPLerp = myController.StartCoroutine(myController.leftLerpValue(0f, 2, 0.01f));
+        myController.rightHandRLerp = myController.StartCoroutine(myController.LerpRightRWeight(0f, 2, 0.01f));
+        myController.leftHandRLerp = myController.StartCoroutine(myController.LerpLeftRWeight(0f, 2, 0.01f));
         chopping = false;
         leftCrossHair.SetActive(true);
         rightCrossHair.SetActive(true);

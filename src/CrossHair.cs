@@ -150,7 +150,7 @@ public class CrossHair : MonoBehaviour {
     public void LeftPickBtnCall()
     {
         controller.LeftPick(hit);
-        if (controller.rightHandOccupied)
+        if (controller.leftHandOccupied)
             PickBtnImg.sprite = PickSpr;
         else
             PickBtnImg.sprite = DropSpr;

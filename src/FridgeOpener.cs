@@ -55,8 +55,8 @@ public class FridgeOpener : MonoBehaviour
                 myController.StopCoroutine(one);
                 myController.StopCoroutine(two);
             }
-            one = myController.StartCoroutine(myController.leftLerpValue(1, 1f, 0.01f));
-            two = myController.StartCoroutine(myController.LerpLeftRWeight(1, 1f, 0.01f));
+            one = myController.leftHandPLerp = myController.StartCoroutine(myController.leftLerpValue(1, 1f, 0.01f));
+            two = myController.leftHandRLerp = myController.StartCoroutine(myController.LerpLeftRWeight(1, 1f, 0.01f));
             myController.StartCoroutine(myController.LeanForward(true, myController.leftStickTarget));
             // Door moves only after the one second the hand takes to reach it.
             yield return new WaitForSeconds(1f);
@@ -81,8 +81,8 @@ public class FridgeOpener : MonoBehaviour
             myController.StopCoroutine(one);
             myController.StopCoroutine(two);
             // Release over two seconds, slower than the one second reach.
-            one = myController.StartCoroutine(myController.leftLerpValue(0, 2f, 0.01f));
-            two = myController.StartCoroutine(myController.LerpLeftRWeight(0, 2f, 0.01f));
+            one = myController.leftHandPLerp = myController.StartCoroutine(myController.leftLerpValue(0, 2f, 0.01f));
+            two = myController.leftHandRLerp = myController.StartCoroutine(myController.LerpLeftRWeight(0, 2f, 0.01f));
         }
         else
         {
@@ -93,8 +93,8 @@ public class FridgeOpener : MonoBehaviour
                 myController.StopCoroutine(three);
                 myController.StopCoroutine(four);
             }
-            three = myController.StartCoroutine(myController.LerpValue(1, 1f, 0.01f));
-            four = myController.StartCoroutine(myController.LerpRightRWeight(1, 1f, 0.01f));
+            three = myController.rightHandPLerp = myController.StartCoroutine(myController.LerpValue(1, 1f, 0.01f));
+            four = myController.rightHandRLerp = myController.StartCoroutine(myController.LerpRightRWeight(1, 1f, 0.01f));
             myController.StartCoroutine(myController.LeanForward(false, myController.rightStickTarget));
             yield return new WaitForSeconds(1f);
 
@@ -116,8 +116,8 @@ public class FridgeOpener : MonoBehaviour
 
             myController.StopCoroutine(three);
             myController.StopCoroutine(four);
-            three = myController.StartCoroutine(myController.LerpValue(0, 2f, 0.01f));
-            four = myController.StartCoroutine(myController.LerpRightRWeight(0, 2f, 0.01f));
+            three = myController.rightHandPLerp = myController.StartCoroutine(myController.LerpValue(0, 2f, 0.01f));
+            four = myController.rightHandRLerp = myController.StartCoroutine(myController.LerpRightRWeight(0, 2f, 0.01f));
         }
 
         // Targets are cleared after one more second, partway through the two second release, and

@@ -51,10 +51,10 @@ public class SauceControl : MonoBehaviour
         }
         saucing = false;
         sauce.PourSauce(false);
-        myController.StartCoroutine(myController.LerpValue(0,3,0.01f));
-        myController.StartCoroutine(myController.LerpRightRWeight(0,3,0.01f));
-        myController.StartCoroutine(myController.leftLerpValue(0,3,0.01f));
-        myController.StartCoroutine(myController.LerpLeftRWeight(0,3,0.01f));
+        myController.rightHandPLerp = myController.StartCoroutine(myController.LerpValue(0,3,0.01f));
+        myController.rightHandRLerp = myController.StartCoroutine(myController.LerpRightRWeight(0,3,0.01f));
+        myController.leftHandPLerp = myController.StartCoroutine(myController.leftLerpValue(0,3,0.01f));
+        myController.leftHandRLerp = myController.StartCoroutine(myController.LerpLeftRWeight(0,3,0.01f));
         GeneralMethods.ChangeLayer(gameObject, "Camera2", true);
         myController.leftStickTarget = null;
         myController.rightStickTarget = null;
@@ -78,8 +78,8 @@ public class SauceControl : MonoBehaviour
             if(two != null){
                 myController.StopCoroutine(two);
             }
-            one = myController.StartCoroutine(myController.leftLerpValue(1,3,0.01f));
-            two = myController.StartCoroutine(myController.LerpLeftRWeight(1,1.5f,0.01f));
+            one = myController.leftHandPLerp = myController.StartCoroutine(myController.leftLerpValue(1,3,0.01f));
+            two = myController.leftHandRLerp = myController.StartCoroutine(myController.LerpLeftRWeight(1,1.5f,0.01f));
             saucing = true;
             yield return two;
             sauce.PourSauce(true);
@@ -96,8 +96,8 @@ public class SauceControl : MonoBehaviour
             if(four != null){
                 myController.StopCoroutine(four);
             }
-            three = myController.StartCoroutine(myController.LerpValue(1,3,0.01f));
-            four = myController.StartCoroutine(myController.LerpRightRWeight(1,1.5f,0.01f));
+            three = myController.rightHandPLerp = myController.StartCoroutine(myController.LerpValue(1,3,0.01f));
+            four = myController.rightHandRLerp = myController.StartCoroutine(myController.LerpRightRWeight(1,1.5f,0.01f));
             saucing = true;
             yield return four;
             sauce.PourSauce(true);

@@ -20,7 +20,7 @@ public abstract class UITweener : MonoBehaviour
 
     public void ResetToBeginning()
     {
-        factor = forward ? 0 : 1;
+        factor = 0;
         Sample(factor);
     }
 

@@ -27,6 +27,14 @@ public class ChefTests
         Engine.Run(1);
         Assert.True(Vector3.Distance(chef.InhandObjects[0].localPosition, cup.transform.localPosition) <= 0.01f);
 
+        kitchen.Look(180);
+        Assert.True(kitchen.left.PickBtn.gameObject.activeSelf);
+        kitchen.left.LeftPickBtnCall();
+        Assert.Same(kitchen.left.DropSpr, kitchen.left.PickBtnImg.sprite);
+        Game.Until(() => chef.leftHandOccupied, 2.5f);
+        Assert.Same(kitchen.leftHand, plate.transform.parent);
+        Assert.Same(plate, chef.leftCurPicked);
+
         kitchen.Look(90);
         Assert.Equal("Dropable", kitchen.right.curAimmingObj.text);
         Assert.Equal(kitchen.right.DropableClr, kitchen.right.crossHair.color);
@@ -39,13 +47,6 @@ public class ChefTests
         Engine.Run(5);
         Assert.Null(cup.GetComponent<Rigidbody>());
 
-        kitchen.Look(180);
-        Assert.True(kitchen.left.PickBtn.gameObject.activeSelf);
-        kitchen.left.LeftPickBtnCall();
-        Game.Until(() => chef.leftHandOccupied, 2.5f);
-        Assert.Same(kitchen.leftHand, plate.transform.parent);
-        Assert.Same(plate, chef.leftCurPicked);
-        kitchen.Look(90);
         kitchen.left.LeftPickBtnCall();
         Game.Until(() => !chef.leftHandOccupied, 8);
         Assert.Same(kitchen.counter, plate.transform.parent);
@@ -74,6 +75,8 @@ public class ChefTests
         Assert.False(knob.State);
         Game.Until(() => knob.State, 2);
         Assert.True(Vector3.Distance(kitchen.rightHand.position, knob.IkPos.position) < 0.15f);
+        Assert.True(kitchen.chef.rightHandRWeight > 0.5f);
+        Assert.True(Quaternion.Angle(kitchen.rightHand.rotation, knob.IkPos.rotation) < 90);
         Assert.False(knob.Fire.activeSelf);
         Game.Until(() => knob.Fire.activeSelf, 1.2f);
         Assert.Equal(90, knob.transform.localEulerAngles.x, 0);
@@ -143,6 +146,11 @@ public class ChefTests
         Assert.False(fridge.Info.FridgeOpened);
         Assert.Equal("Untagged", inside.tag);
         Assert.Equal(0, hinge.transform.localEulerAngles.y, 0);
+
+        kitchen.right.FridgeBtnCall();
+        Game.Until(() => opened[0] == 2, 1.2f);
+        Engine.Run(0.5f);
+        Assert.InRange(hinge.transform.localEulerAngles.y, 300, 330);
     }
 
     [Fact]

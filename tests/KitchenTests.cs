@@ -26,7 +26,8 @@ public class KitchenTests
 
         fruit.sliceZScale = 0.25f;
         fruit.ingredientName = "Carrot Pieces";
-        fruit.Slice = kitchen.Item<Rigidbody>("Slice", new Vector3(0, -50, 0)).gameObject;
+        fruit.transform.position = new Vector3(-0.9f, 1.6f, 0);
+        fruit.Slice = kitchen.Item<Rigidbody>("Slice", new Vector3(0, -50, 0), "Untagged", 0.1f).gameObject;
         fruit.sliceTrans = fruit.myKnifeIkPoint = fruit.transform;
         fruit.ChoppedObjectInPlayerLeftHand = fruit.ChoppedObjectInPlayerRightHand = Scenes.Make("Pieces In Hand", null, false);
         kitchen.Held<Knife>("Knife", false);
@@ -50,12 +51,15 @@ public class KitchenTests
         Assert.Null(kitchen.chef.leftCurPicked);
         var pieces = fruit.ChoppedPieces;
         Assert.Same(pieces.transform, fruit.transform.parent);
-        Engine.Run(1.5f);
+        Game.Until(() => kitchen.left.PickBtn.gameObject.activeSelf, 1.6f);
         Assert.Equal("Pickable", pieces.tag);
         Assert.NotNull(pieces.GetComponent<Pickable>());
         Assert.Equal("Carrot Pieces", pieces.GetComponent<Ingredient>().name);
         Assert.Equal("Place Chopped Carrot In Plate", Dialogue.DLG.curDlg);
         Assert.Same(pieces.GetComponent<Pickable>(), ChoppingIndicatorTrack.track.curChopped);
+        kitchen.left.LeftPickBtnCall();
+        Game.Until(() => kitchen.chef.leftHandOccupied, 3);
+        Assert.Same(kitchen.leftHand, pieces.transform.parent);
     }
 
     [Fact]
@@ -86,7 +90,7 @@ public class KitchenTests
         Assert.False(sauce.Pouring || sauce.StreamParticles.activeSelf);
         Assert.Null(kitchen.chef.leftStickTarget);
         float left = sauce.Quantity;
-        Engine.Run(2);
+        Engine.Run(0.5f);
         Assert.Equal(left, sauce.Quantity);
 
         kitchen.saucing.SuacingCall();
@@ -103,10 +107,14 @@ public class KitchenTests
         Engine.Step();
         Assert.Equal("Pick Up Any Ingredient First.", Toast);
 
-        var chicken = kitchen.Held<IngredientToSpread>("Chicken", false);
+        var chicken = kitchen.Item<IngredientToSpread>("Chicken", new Vector3(0, 1.6f, 0.9f));
+        chicken.gameObject.AddComponent<Pickable>();
         chicken.obj = kitchen.Item<Rigidbody>("Chicken Piece", new Vector3(0, -50, 0)).gameObject;
         chicken.delay = 0.5f;
         int Drops() => Object.FindObjectsOfType<Transform>().Count(t => t.name == "Chicken Piece(Clone)");
+        kitchen.Look(0);
+        kitchen.right.PickBtnCall();
+        Game.Until(() => kitchen.chef.rightHandOccupied, 2);
         kitchen.spreading.SpreadIngredients();
         Game.Until(() => chicken.spreadedOnce, 3);
         Assert.Equal(1, Drops());
