@@ -14,6 +14,11 @@ static class Program
     {
         int level = args.Length > 0 ? int.Parse(args[0]) : 1;
         float seconds = args.Length > 1 ? float.Parse(args[1]) : 120;
+        if (level < 1 || level > Scenes.Levels)
+        {
+            Console.WriteLine("The scenes hold levels 1 to " + Scenes.Levels + ".");
+            return;
+        }
         Scenes.Register();
         SceneManager.LoadScene("LevelSelection");
         Engine.Run(1.1f);

@@ -4,9 +4,9 @@ using System.Collections.Generic;
 public class HrefManager : MonoBehaviour {
 
 	public List<HyperLinkDetails> hyperLinkDetails = new List<HyperLinkDetails>();
-	void Start () {
-		// Requires a TextPic on this GameObject, and Start runs once, so this subscribes only on
-		// first enable.
+	void OnEnable () {
+		// Requires a TextPic on this GameObject; subscribes on every enable, pairing with
+		// OnDisable.
 		this.gameObject.GetComponent<UnityEngine.UI.Extensions.TextPic>().onHrefClick.AddListener(OnHrefClick);
 	}
 

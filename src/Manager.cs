@@ -380,7 +380,7 @@ public class Manager : MonoBehaviour {
         {
             levels[LevelNum - 1].transform.SendMessage("EnemiesOffOnLevelResume", SendMessageOptions.DontRequireReceiver) ;
         }
-        Time.timeScale = 1;
+        checking();
     }
 
     
@@ -680,8 +680,9 @@ public class Manager : MonoBehaviour {
             PlayerPrefs.SetInt("CompletedLevels", Global.Level);
         }
 
-        // Level 10 returns to the main menu after saving progress instead of loading a next level.
-        if (LevelNum == 10)
+        // The last level, 5, returns to the main menu after saving progress instead of loading a
+        // next level.
+        if (LevelNum == 5)
         {
             Time.timeScale = 1;
             Application.LoadLevel("MainMenu");

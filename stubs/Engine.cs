@@ -250,20 +250,29 @@ namespace UnityEngine
             if (target is GameObject g)
             {
                 foreach (var child in g.transform.children.ToArray()) DestroyNow(child.gameObject);
-                foreach (var c in g.components.ToArray()) DestroyNow(c);
+                // Every behaviour hears OnDisable and OnDestroy while its siblings are still there.
+                var all = g.components.ToArray();
+                foreach (var b in all.OfType<MonoBehaviour>()) Retire(b);
+                foreach (var c in all) Remove(c);
                 g.transform.SetParentRaw(null);
                 g.destroyed = true;
                 objects.Remove(g);
                 return;
             }
-            var component = (Component)target;
-            if (component is MonoBehaviour b)
-            {
-                StopAll(b);
-                timers.RemoveAll(t => ReferenceEquals(t.owner, b));
-                if (b.awoken && b.enabled && b.gameObject.activeInHierarchy) Call(b, "OnDisable");
-                if (b.awoken) Call(b, "OnDestroy");
-            }
+            if (target is MonoBehaviour behaviour) Retire(behaviour);
+            Remove((Component)target);
+        }
+
+        static void Retire(MonoBehaviour b)
+        {
+            StopAll(b);
+            timers.RemoveAll(t => ReferenceEquals(t.owner, b));
+            if (b.awoken && b.enabled && b.gameObject.activeInHierarchy) Call(b, "OnDisable");
+            if (b.awoken) Call(b, "OnDestroy");
+        }
+
+        static void Remove(Component component)
+        {
             component.destroyed = true;
             component.gameObject.components.Remove(component);
             components.Remove(component);

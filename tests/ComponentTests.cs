@@ -27,13 +27,16 @@ public class ComponentTests
     public void J31_LinksInText()
     {
         Game.Fresh();
-        var text = Scenes.Add<TextPic>("Credits");
+        var panel = Scenes.Make("Credits Panel");
+        var text = Scenes.Add<TextPic>("Credits", panel.transform);
         text.gameObject.AddComponent<HrefManager>().hyperLinkDetails.Add(new HyperLinkDetails { name = "recipes", url = "https://recipes.example/" });
         Engine.Step();
         Assert.Equal("OpenURL https://recipes.example/", Game.Console(() => text.onHrefClick.Invoke("recipes")).Trim());
         Assert.Equal("", Game.Console(() => text.onHrefClick.Invoke("menu")));
-        text.gameObject.SetActive(false);
+        panel.SetActive(false);
         Assert.Equal("", Game.Console(() => text.onHrefClick.Invoke("recipes")));
+        panel.SetActive(true);
+        Assert.Equal("OpenURL https://recipes.example/", Game.Console(() => text.onHrefClick.Invoke("recipes")).Trim());
     }
 
     [Fact]

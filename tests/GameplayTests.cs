@@ -95,11 +95,13 @@ public class GameplayTests
         manager.WatchVideoToResume();
         Assert.False(manager.LevelFailPenal.activeSelf);
         Assert.Equal(1, Time.timeScale);
+        Assert.True(manager.GamePlayMusic.isPlaying);
         Assert.Equal(1, receiver.resumed);
         Drop(floor.transform);
         Engine.Run(3);
-        Assert.False(manager.LevelFailPenal.activeSelf);
+        Assert.True(manager.LevelFailPenal.activeSelf);
 
+        manager.ResumeLevel();
         manager.LevelFailed(0);
         manager.LevelFailed(1);
         Engine.Run(0.4f);
@@ -164,8 +166,7 @@ public class GameplayTests
         Engine.Step();
         Assert.NotSame(manager, Manager.manager);
         Assert.Equal(2, Manager.manager.LevelNum);
-        Manager.manager.LevelNum = 10;
-        Manager.manager.skipNextLevel();
+        Game.Play(5).skipNextLevel();
         Engine.Step();
         Assert.Equal("MainMenu", Application.loadedLevelName);
 
