@@ -220,7 +220,7 @@ public class ChefController : MonoBehaviour
               leftHandRLerp = StartCoroutine(LerpLeftRWeight(1f,1f,0.1f));
 
 
-            StartCoroutine(LeanForward(false,leftStickTarget,2));
+            StartCoroutine(LeanForward(true,leftStickTarget,2));
           yield return new WaitUntil(() => brunerGrabed);
         
           animator.SetBool("Burner",true);
@@ -230,10 +230,11 @@ public class ChefController : MonoBehaviour
 
           if (leftHandPLerp != null)
               StopCoroutine(leftHandPLerp);
-          leftHandPLerp = StartCoroutine(leftLerpValue(0f, 1f, 0.01f));
+          Coroutine lowering = leftHandPLerp = StartCoroutine(leftLerpValue(0f, 1f, 0.01f));
 
           leftHandRLerp = StartCoroutine(LerpLeftRWeight(0f,1f,0.1f));
-          yield return leftHandPLerp;
+          // A pick that takes this hand stops the lowering; the knob is let go then as well.
+          yield return new WaitUntil(() => leftHandPLerp != lowering || leftHandPWeight <= 0.01f);
           leftStickTarget = null;
         
     }
@@ -251,7 +252,7 @@ public class ChefController : MonoBehaviour
 
 
           // The third argument is how many seconds the body stays leaned in before returning.
-          StartCoroutine(LeanForward(false,rightStickTarget,100));
+          StartCoroutine(LeanForward(false,rightStickTarget,2));
           yield return new WaitUntil(() => brunerGrabed);
         
           animator.SetBool("Burner",true);
@@ -261,10 +262,10 @@ public class ChefController : MonoBehaviour
 
           if (rightHandPLerp != null)
               StopCoroutine(rightHandPLerp);
-          rightHandPLerp = StartCoroutine(LerpValue(0f, 1f, 0.01f));
+          Coroutine lowering = rightHandPLerp = StartCoroutine(LerpValue(0f, 1f, 0.01f));
 
           rightHandRLerp = StartCoroutine(LerpRightRWeight(0f,1f,0.1f));
-          yield return rightHandPLerp;
+          yield return new WaitUntil(() => rightHandPLerp != lowering || rightHandPWeight <= 0.01f);
           rightStickTarget = null;
         
     }
@@ -383,7 +384,7 @@ public class ChefController : MonoBehaviour
         {
             // No lean when the target is within bent range of the camera or the hand is already
             // holding something.
-            if (Vector3.Distance(Camera.main.transform.position, targetPosition.position) < rightHandBentRange || leftHandOccupied)
+            if (Vector3.Distance(Camera.main.transform.position, targetPosition.position) < leftHandBentRange || leftHandOccupied)
                 yield break;
 
             // Work in the parent's space because the movement is applied to localPosition.

@@ -115,6 +115,8 @@ public class Choping : MonoBehaviour
         // The knife hand starts at the fruit's knife point; SliceProcess moves it back there after
         // every slice.
         rightHandPoint.position = curFruit.myKnifeIkPoint.position;
+        // A clearing still pending from a chop ended just before would drop these targets.
+        CancelInvoke("NullifyIK");
         myController.leftStickTarget = leftHandPoint;
         myController.rightStickTarget = rightHandPoint;
         // The four lerp handles are kept so EndChoping can stop them before lerping the same
@@ -255,7 +257,7 @@ public class Choping : MonoBehaviour
         transform.parent = OrgParent;
         Cameras[0].parent = transform;
         Cameras[1].parent = transform;
-        fpsController.HoldCameraPosition(true);
+        fpsController.HoldCameraPosition(false);
         // The arm's local rotation is cleared after it is put back under OrgParent.
         transform.localEulerAngles = Vector3.zero;
     }

@@ -73,8 +73,10 @@ public class Dish : MonoBehaviour {
             {
                 // The hand watchers belong to the step being completed, so they stop before
                 // curNumIng moves on.
-                StopCoroutine(leftHandCheck);
-                StopCoroutine(rightHandCheck);
+                if (leftHandCheck != null)
+                    StopCoroutine(leftHandCheck);
+                if (rightHandCheck != null)
+                    StopCoroutine(rightHandCheck);
             }
             addedIngs.Add(ingredient);
             Recipee[curNumIng].added = true;

@@ -311,9 +311,10 @@ public class EnvoirnmentSelection : MonoBehaviour
         ageDlg.PlayReverse();
         genderDlg.PlayForward();
         PlayerPrefs.SetString("Age", ageInp.text);
-        // ToInt32 throws on text that is not a whole number; OnAgeValueChange only checks that the
-        // field is non-empty.
-        GameAnalytics.NewDesignEvent("UI_Navigation:Level_Selection_Screen:Age_Submited", System.Convert.ToInt32(ageInp.text));
+        // OnAgeValueChange only checks that the field is non-empty, so text that is not a whole
+        // number sends no event.
+        if (int.TryParse(ageInp.text, out int age))
+            GameAnalytics.NewDesignEvent("UI_Navigation:Level_Selection_Screen:Age_Submited", age);
     }
 
     /// <summary>

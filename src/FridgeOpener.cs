@@ -42,6 +42,10 @@ public class FridgeOpener : MonoBehaviour
 
     IEnumerator FridgeOpening(bool left)
     {
+        // Each opening keeps its own door, so a door opened meanwhile by the other hand isn't
+        // toggled by this one.
+        OpenningObject curObjectOpenning = this.curObjectOpenning;
+        OpenningObjectInfo curObject = this.curObject;
         if (left)
         {
             // Reach for the closing point when the door is open and the opening point when it is
@@ -120,11 +124,13 @@ public class FridgeOpener : MonoBehaviour
             four = myController.rightHandRLerp = myController.StartCoroutine(myController.LerpRightRWeight(0, 2f, 0.01f));
         }
 
-        // Targets are cleared after one more second, partway through the two second release, and
-        // both sides are cleared whichever hand was used.
+        // The target is cleared after one more second, partway through the two second release, on
+        // the hand that was used.
         yield return new WaitForSeconds(1f);
-        myController.leftStickTarget = null;
-        myController.rightStickTarget = null;
+        if (left)
+            myController.leftStickTarget = null;
+        else
+            myController.rightStickTarget = null;
     }
 }
 

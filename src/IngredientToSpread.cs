@@ -17,9 +17,11 @@ public class IngredientToSpread : MonoBehaviour
     public void Spread(bool status)
     {
         spreading = status;
-        // Only true starts the loop. False just clears the flag that the loop polls.
+        // Only true starts the loop, in place of one still waiting. False just clears the flag
+        // that the loop polls.
         if(spreading==true)
         {
+            StopAllCoroutines();
             StartCoroutine(SpreadingProcess());
         }
     }

@@ -22,14 +22,15 @@ public class Oven : MonoBehaviour
     public float lowestTime;
     public Collider ovenTrigger;
     public GameObject particles;
-    List<Transform> OrgParents;
+    Dictionary<Transform, Transform> OrgParents;
     List<Transform> ObjectsToMoveWithGrill;
+    Coroutine endBakingCheck;
     #endregion
 
     #region Unity Functions
     void Start()
     {
-        OrgParents = new List<Transform>();
+        OrgParents = new Dictionary<Transform, Transform>();
         ObjectsToMoveWithGrill = new List<Transform>();
     }
 
@@ -81,7 +82,8 @@ public class Oven : MonoBehaviour
         Baking = true;
         EndBaking = false;
         OvenAudioSource.Play();
-        StartCoroutine(EndBakingCheck());
+        float bakeStart = Time.time;
+        endBakingCheck = StartCoroutine(EndBakingCheck());
         // Baking ends either when the oven is opened or when the shortest bake time runs out.
         yield return new WaitUntil(() => OvenOpened || EndBaking);
         OvenAudioSource.Stop();
@@ -90,6 +92,13 @@ public class Oven : MonoBehaviour
             // The time-out sound plays only when the timer ended baking, not when the door was
             // opened.
             OvenAudioSource.PlayOneShot(timeOutSound);
+        }
+        else
+        {
+            // Opened early: the timer must not end a later bake, and only the time baked so far
+            // comes off each item.
+            StopCoroutine(endBakingCheck);
+            lowestTime = Time.time - bakeStart;
         }
         
         BakeEffectOnAllObjects();
@@ -141,14 +150,14 @@ public class Oven : MonoBehaviour
 
     #region soloves moving with grill
     /// <summary>
-    /// Parents everything in the trigger to the oven so it moves with the grill, saving old parents
-    /// in the same order.
+    /// Parents everything in the trigger to the oven so it moves with the grill, saving each one's
+    /// old parent.
     /// </summary>
     public void SetParent()
     {
         for (int i = 0; i < ObjectsToMoveWithGrill.Count; i++)
         {
-            OrgParents.Add(ObjectsToMoveWithGrill[i].transform.parent);
+            OrgParents.TryAdd(ObjectsToMoveWithGrill[i], ObjectsToMoveWithGrill[i].transform.parent);
             ObjectsToMoveWithGrill[i].transform.parent = this.transform;
         }
     }
@@ -162,9 +171,9 @@ public class Oven : MonoBehaviour
     {
         for (int i = 0; i < ObjectsToMoveWithGrill.Count; i++)
         {
-            // Relies on OrgParents matching ObjectsToMoveWithGrill by index, so neither list may
-            // change between SetParent and this call.
-            ObjectsToMoveWithGrill[i].transform.parent = OrgParents[i];
+            // Only objects that SetParent moved have a saved parent; ones that entered since stay.
+            if (OrgParents.TryGetValue(ObjectsToMoveWithGrill[i], out Transform parent))
+                ObjectsToMoveWithGrill[i].transform.parent = parent;
         }
         OrgParents.Clear();
     }

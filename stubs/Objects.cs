@@ -154,7 +154,8 @@ namespace UnityEngine
 
         public void StopCoroutine(Coroutine routine)
         {
-            if (routine != null) Engine.Stop(routine);
+            if (routine == null) throw new System.NullReferenceException("routine is null");
+            Engine.Stop(routine);
         }
 
         public void StopAllCoroutines() => Engine.StopAll(this);

@@ -93,15 +93,41 @@ public class ChefTests
         var kitchen = new Kitchen();
         var knob = kitchen.Item<HearthBurner>("Knob", new Vector3(0, 1.6f, 0.8f), "Burner", 0.1f);
         knob.IkPos = knob.transform;
-        knob.Fire = Scenes.Make("Fire");
+        knob.Fire = Scenes.Make("Fire", null, false);
         var cup = kitchen.Item<Pickable>("Cup", new Vector3(0, 1.6f, -0.9f));
         kitchen.Look(0);
         kitchen.right.BrnrBtnCall();
-        Engine.Run(8);
+        Game.Until(() => knob.Fire.activeSelf, 4);
         kitchen.Look(180);
         kitchen.right.PickBtnCall();
         Game.Until(() => kitchen.chef.rightHandOccupied, 3);
         Assert.Same(kitchen.rightHand, cup.transform.parent);
+        Assert.Null(kitchen.chef.rightStickTarget);
+    }
+
+    [Fact]
+    public void BodyLeansToADistantBurnerAndBack()
+    {
+        var kitchen = new Kitchen();
+        var chef = kitchen.chef;
+        chef.rightHandBentRange = chef.leftHandBentRange = 1;
+        var knob = kitchen.Item<HearthBurner>("Knob", new Vector3(0, 1.6f, 1.4f), "Burner");
+        knob.IkPos = knob.transform;
+        knob.Fire = Scenes.Make("Fire");
+        kitchen.Item<Pickable>("Cup", new Vector3(0, 1.6f, -0.9f));
+        kitchen.Look(0);
+        kitchen.right.BrnrBtnCall();
+        Game.Until(() => chef.transform.localPosition.z > 0.5f, 2);
+        Game.Until(() => knob.State, 3);
+        Game.Until(() => chef.transform.localPosition == Vector3.zero, 8);
+
+        kitchen.Look(180);
+        kitchen.right.PickBtnCall();
+        Game.Until(() => chef.rightHandOccupied, 3);
+        kitchen.Look(0);
+        kitchen.left.BrnrBtnCall();
+        Game.Until(() => chef.transform.localPosition.z > 0.5f, 2);
+        Game.Until(() => !knob.State, 3);
     }
 
     [Fact]
@@ -151,6 +177,15 @@ public class ChefTests
         Game.Until(() => opened[0] == 2, 1.2f);
         Engine.Run(0.5f);
         Assert.InRange(hinge.transform.localEulerAngles.y, 300, 330);
+
+        var ovenDoor = kitchen.Item<OpenningObject>("Oven Door", new Vector3(1, 1.6f, 0), "Fridge", 0.4f);
+        ovenDoor.Info = new OpenningObjectInfo { IKPos = ovenDoor.transform, ClosingIkPos = ovenDoor.transform };
+        kitchen.right.FridgeBtnCall();
+        kitchen.Look(90);
+        kitchen.left.FridgeBtnCall();
+        Engine.Run(1.1f);
+        Assert.False(fridge.Info.FridgeOpened);
+        Assert.True(ovenDoor.Info.FridgeOpened);
     }
 
     [Fact]

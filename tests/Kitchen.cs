@@ -26,7 +26,7 @@ class Kitchen
         body.size = new Vector3(0.5f, 2, 0.5f);
         body.center = new Vector3(0, 1, 0);
         chef = Scenes.Add<ChefController>("Chef", player.transform);
-        chef.rightHandBentRange = 2;
+        chef.rightHandBentRange = chef.leftHandBentRange = 2;
         var animator = chef.gameObject.AddComponent<Animator>();
         chef.gameObject.AddComponent<FridgeOpener>();
         var camera = Scenes.Add<Camera>("Main Camera", chef.transform);

@@ -46,7 +46,7 @@ public class KitchenTests
             Assert.Equal(1 - 0.25f * slice, fruit.transform.localScale.z, 3);
             Assert.Equal(slice, Object.FindObjectsOfType<Transform>().Count(t => t.name == "Slice(Clone)"));
         }
-        Assert.False(chopping.chopping);
+        Assert.False(chopping.chopping || kitchen.player.holdCameraPosition);
         Assert.True(chopping.choppingBtn.activeSelf && kitchen.left.gameObject.activeSelf);
         Assert.Null(kitchen.chef.leftCurPicked);
         var pieces = fruit.ChoppedPieces;
@@ -110,7 +110,7 @@ public class KitchenTests
         var chicken = kitchen.Item<IngredientToSpread>("Chicken", new Vector3(0, 1.6f, 0.9f));
         chicken.gameObject.AddComponent<Pickable>();
         chicken.obj = kitchen.Item<Rigidbody>("Chicken Piece", new Vector3(0, -50, 0)).gameObject;
-        chicken.delay = 0.5f;
+        chicken.delay = 1;
         int Drops() => Object.FindObjectsOfType<Transform>().Count(t => t.name == "Chicken Piece(Clone)");
         kitchen.Look(0);
         kitchen.right.PickBtnCall();
@@ -120,12 +120,19 @@ public class KitchenTests
         Assert.Equal(1, Drops());
         Assert.True(kitchen.spreading.RightIkPos.GetComponent<Animator>().enabled);
         Engine.Run(1.1f);
-        Assert.Equal(3, Drops());
+        Assert.Equal(2, Drops());
         kitchen.spreading.EndSpreading();
         Assert.False(kitchen.spreading.RightIkPos.GetComponent<Animator>().enabled);
         Assert.Null(kitchen.chef.rightStickTarget);
         Engine.Run(2);
-        Assert.Equal(3, Drops());
+        Assert.Equal(2, Drops());
+
+        kitchen.spreading.SpreadIngredients();
+        Game.Until(() => Drops() == 3, 2);
+        kitchen.spreading.EndSpreading();
+        kitchen.spreading.SpreadIngredients();
+        Engine.Run(2.2f);
+        Assert.Equal(5, Drops());
     }
 
     [Fact]
@@ -163,6 +170,14 @@ public class KitchenTests
         Engine.Run(0.5f);
         Assert.True(dish.recipePrepared);
         Assert.Equal(3, added[0]);
+
+        var bowl = kitchen.Dish("Bowl", new Vector3(-3, 1, 0), "Rice");
+        bowl.indicatorOn = true;
+        bowl.Recipee[0].Hint = null;
+        Engine.Step();
+        kitchen.Drop("Rice", bowl);
+        Engine.Run(0.5f);
+        Assert.True(bowl.recipePrepared);
     }
 
     [Fact]
@@ -194,11 +209,21 @@ public class KitchenTests
         Assert.Equal(2, bread.bakingTime, 3);
         Assert.False(bread.Baked || cake.Baked);
 
+        pizza.transform.position = kitchen.counter.position;
+        Engine.Step();
         oven.StartBaking();
         Engine.Run(0.5f);
         oven.OvenOpenCloseStatus(true);
         Engine.Step();
         Assert.False(oven.OvenAudioSource.isPlaying);
+        Assert.Equal(1.5f, bread.bakingTime, 1);
+        Assert.False(bread.Baked);
+        Engine.Run(1);
+        oven.OvenOpenCloseStatus(false);
+        oven.StartBaking();
+        Engine.Run(0.7f);
+        Assert.True(oven.OvenAudioSource.isPlaying);
+        Game.Until(() => bread.Baked, 1);
 
         pizza.afterBakeTex = new Texture();
         var crust = Scenes.Add<MeshRenderer>("Crust", pizza.transform);
@@ -218,6 +243,7 @@ public class KitchenTests
         oven.transform.position += new Vector3(0, 0, 1);
         Assert.Equal(1, cake.transform.position.z, 3);
         oven.RevertParentCall();
+        Tray("Pie", 1, 0);
         Engine.Run(2.1f);
         Assert.Same(kitchen.counter, cake.transform.parent);
     }
