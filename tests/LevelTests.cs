@@ -73,7 +73,7 @@ public class LevelTests
         Game.Until(() => Line == "Pick Up Red Ketch Up Bottle & Add Ketch Up In Pizza", 5);
         Assert.Same(red.transform, kitchen.Indicated);
         kitchen.saucing.EndSaucing();
-        Engine.Run(2);
+        Engine.Run(0.3f);
         chef.leftCurPicked = red;
         kitchen.saucing.SuacingCall();
         Game.Until(() => Line == "Pizza Saucing Done. Leave Saucing Position", 5);
@@ -87,7 +87,7 @@ public class LevelTests
         kitchen.spreading.SpreadIngredients();
         Game.Until(() => Line == "Pick Up Onion & Add In Pizza", 2);
         kitchen.spreading.EndSpreading();
-        Engine.Run(2);
+        Engine.Run(0.3f);
         chef.curPicked = flow.onion.GetComponent<Pickable>();
         kitchen.spreading.SpreadIngredients();
         Game.Until(() => Line == "All Ingredients Are Added. Now Pick Up Pizza Pan & Put It For Baking.", 3);
