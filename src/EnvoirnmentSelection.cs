@@ -54,7 +54,9 @@ public class EnvoirnmentSelection : MonoBehaviour
 
     void Start()
     {
-        // PlayerPrefs management for OnOFF volume
+        // PlayerPrefs management for OnOFF volume; a missing key means sound on, as in Manager.
+        if (!PlayerPrefs.HasKey("Volume"))
+            PlayerPrefs.SetInt("Volume", 1);
         if (PlayerPrefs.GetInt("Volume") == 0)
         {
             Volume.GetComponent<Image>().sprite = volOff;

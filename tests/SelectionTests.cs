@@ -119,8 +119,8 @@ public class SelectionTests
     public void J05_SoundOnOff()
     {
         Game.Fresh();
-        PlayerPrefs.SetInt("Volume", 1);
         var selection = Game.Selection();
+        Assert.False(selection.GetComponent<AudioSource>().mute);
         selection.VolumeOffOn();
         Assert.True(Object.FindObjectsOfType<AudioSource>().All(a => a.mute));
         Assert.Same(selection.volOff, selection.Volume.GetComponent<Image>().sprite);
