@@ -68,7 +68,7 @@ public class ChefController : MonoBehaviour
 
     public void Pick(RaycastHit hit)
     {
-        StartCoroutine(FixedReplace(hit));
+        StartCoroutine(RightHandPicking(hit));
     }
 
     public void LeftPick(RaycastHit hit)
@@ -76,7 +76,7 @@ public class ChefController : MonoBehaviour
         StartCoroutine(LeftHandPicking(hit));
     }
 
-    IEnumerator FixedReplace(RaycastHit hit)
+    IEnumerator RightHandPicking(RaycastHit hit)
     {
         if (hit.collider.CompareTag("Pickable"))
         {
@@ -388,11 +388,11 @@ public class ChefController : MonoBehaviour
                 yield break;
 
             // Work in the parent's space because the movement is applied to localPosition.
-            Vector3 tempCalc = transform.parent.InverseTransformPoint(targetPosition.position);
+            Vector3 leanPoint = transform.parent.InverseTransformPoint(targetPosition.position);
             // Lower the lean point 0.7 units below the target. The body dips toward the item
             // rather than moving onto it.
-            tempCalc = new Vector3(tempCalc.x, tempCalc.y - 0.7f, tempCalc.z);
-            yield return StartCoroutine(LeftLerpPosition(tempCalc,2,0.25f));
+            leanPoint = new Vector3(leanPoint.x, leanPoint.y - 0.7f, leanPoint.z);
+            yield return StartCoroutine(LeftLerpPosition(leanPoint,2,0.25f));
             yield return new WaitForSeconds(middleDilay);
             // The return uses speed 3 against 2 going out, so the body comes back faster than it
             // leaned in. It uses a tighter 0.1 tolerance than the 0.25 used going out.
@@ -403,9 +403,9 @@ public class ChefController : MonoBehaviour
             if (Vector3.Distance(Camera.main.transform.position, targetPosition.position) < rightHandBentRange || rightHandOccupied)
                 yield break;
 
-            Vector3 tempCalc = transform.parent.InverseTransformPoint(targetPosition.position);
-            tempCalc = new Vector3(tempCalc.x, tempCalc.y - 0.7f, tempCalc.z);
-            yield return StartCoroutine(RightLerpPosition(tempCalc ,2,0.25f));
+            Vector3 leanPoint = transform.parent.InverseTransformPoint(targetPosition.position);
+            leanPoint = new Vector3(leanPoint.x, leanPoint.y - 0.7f, leanPoint.z);
+            yield return StartCoroutine(RightLerpPosition(leanPoint ,2,0.25f));
             yield return new WaitForSeconds(middleDilay);
             yield return StartCoroutine(RightLerpPosition(curPos, 3, 0.1f));
         }
