@@ -44,10 +44,10 @@ public class Choping : MonoBehaviour
     public AudioSource source;
     public AudioClip peelingClip;
 
-    Coroutine one;
-    Coroutine two;
-    Coroutine three;
-    Coroutine four;
+    Coroutine rightPositionLerp;
+    Coroutine leftPositionLerp;
+    Coroutine rightRotationLerp;
+    Coroutine leftRotationLerp;
     Vector3 cam1Pos;
     Vector3 cam2Pos;
     Vector3 armPos;
@@ -121,10 +121,10 @@ public class Choping : MonoBehaviour
         myController.rightStickTarget = rightHandPoint;
         // The four lerp handles are kept so EndChoping can stop them before lerping the same
         // weights back to 0.
-        one = myController.rightHandPLerp = myController.StartCoroutine(myController.LerpValue(1f, 1, 0.01f));
-        two = myController.leftHandPLerp = myController.StartCoroutine(myController.leftLerpValue(1f, 1, 0.01f));
-        three = myController.rightHandRLerp = myController.StartCoroutine(myController.LerpRightRWeight(1f, 1, 0.01f));
-        four = myController.leftHandRLerp = myController.StartCoroutine(myController.LerpLeftRWeight(1f, 1, 0.01f));
+        rightPositionLerp = myController.rightHandPLerp = myController.StartCoroutine(myController.LerpValue(1f, 1, 0.01f));
+        leftPositionLerp = myController.leftHandPLerp = myController.StartCoroutine(myController.leftLerpValue(1f, 1, 0.01f));
+        rightRotationLerp = myController.rightHandRLerp = myController.StartCoroutine(myController.LerpRightRWeight(1f, 1, 0.01f));
+        leftRotationLerp = myController.leftHandRLerp = myController.StartCoroutine(myController.LerpLeftRWeight(1f, 1, 0.01f));
         chopping = true;
         leftCrossHair.SetActive(false);
         rightCrossHair.SetActive(false);
@@ -170,10 +170,10 @@ public class Choping : MonoBehaviour
     public void EndChoping()
     {
         Invoke("NullifyIK", 2f);
-        myController.StopCoroutine(one);
-        myController.StopCoroutine(two);
-        myController.StopCoroutine(three);
-        myController.StopCoroutine(four);
+        myController.StopCoroutine(rightPositionLerp);
+        myController.StopCoroutine(leftPositionLerp);
+        myController.StopCoroutine(rightRotationLerp);
+        myController.StopCoroutine(leftRotationLerp);
         myController.rightHandPLerp = myController.StartCoroutine(myController.LerpValue(0f, 2, 0.01f));
         myController.leftHandPLerp = myController.StartCoroutine(myController.leftLerpValue(0f, 2, 0.01f));
         myController.rightHandRLerp = myController.StartCoroutine(myController.LerpRightRWeight(0f, 2, 0.01f));

@@ -21,7 +21,7 @@ public class FridgeOpener : MonoBehaviour
     [Header("Internal Use")]
     public ChefController myController;
 
-    Coroutine one, two, three, four;
+    Coroutine leftPositionLerp, leftRotationLerp, rightPositionLerp, rightRotationLerp;
 
 	// Use this for initialization
 	void Start ()
@@ -53,14 +53,14 @@ public class FridgeOpener : MonoBehaviour
             myController.leftStickTarget = curObject.FridgeOpened ? curObject.ClosingIkPos : curObject.IKPos;
 
             // Earlier reach coroutines are stopped so two lerps never fight over the same weight;
-            // one and two are always set together.
-            if (one != null)
+            // the position and rotation lerps are always set together.
+            if (leftPositionLerp != null)
             {
-                myController.StopCoroutine(one);
-                myController.StopCoroutine(two);
+                myController.StopCoroutine(leftPositionLerp);
+                myController.StopCoroutine(leftRotationLerp);
             }
-            one = myController.leftHandPLerp = myController.StartCoroutine(myController.leftLerpValue(1, 1f, 0.01f));
-            two = myController.leftHandRLerp = myController.StartCoroutine(myController.LerpLeftRWeight(1, 1f, 0.01f));
+            leftPositionLerp = myController.leftHandPLerp = myController.StartCoroutine(myController.leftLerpValue(1, 1f, 0.01f));
+            leftRotationLerp = myController.leftHandRLerp = myController.StartCoroutine(myController.LerpLeftRWeight(1, 1f, 0.01f));
             myController.StartCoroutine(myController.LeanForward(true, myController.leftStickTarget));
             // Door moves only after the one second the hand takes to reach it.
             yield return new WaitForSeconds(1f);
@@ -82,23 +82,23 @@ public class FridgeOpener : MonoBehaviour
                     curObject.ClosingTagObject.tag = "Untagged";
             }
 
-            myController.StopCoroutine(one);
-            myController.StopCoroutine(two);
+            myController.StopCoroutine(leftPositionLerp);
+            myController.StopCoroutine(leftRotationLerp);
             // Release over two seconds, slower than the one second reach.
-            one = myController.leftHandPLerp = myController.StartCoroutine(myController.leftLerpValue(0, 2f, 0.01f));
-            two = myController.leftHandRLerp = myController.StartCoroutine(myController.LerpLeftRWeight(0, 2f, 0.01f));
+            leftPositionLerp = myController.leftHandPLerp = myController.StartCoroutine(myController.leftLerpValue(0, 2f, 0.01f));
+            leftRotationLerp = myController.leftHandRLerp = myController.StartCoroutine(myController.LerpLeftRWeight(0, 2f, 0.01f));
         }
         else
         {
             myController.rightStickTarget = curObject.FridgeOpened ? curObject.ClosingIkPos : curObject.IKPos;
 
-            if (three != null)
+            if (rightPositionLerp != null)
             {
-                myController.StopCoroutine(three);
-                myController.StopCoroutine(four);
+                myController.StopCoroutine(rightPositionLerp);
+                myController.StopCoroutine(rightRotationLerp);
             }
-            three = myController.rightHandPLerp = myController.StartCoroutine(myController.LerpValue(1, 1f, 0.01f));
-            four = myController.rightHandRLerp = myController.StartCoroutine(myController.LerpRightRWeight(1, 1f, 0.01f));
+            rightPositionLerp = myController.rightHandPLerp = myController.StartCoroutine(myController.LerpValue(1, 1f, 0.01f));
+            rightRotationLerp = myController.rightHandRLerp = myController.StartCoroutine(myController.LerpRightRWeight(1, 1f, 0.01f));
             myController.StartCoroutine(myController.LeanForward(false, myController.rightStickTarget));
             yield return new WaitForSeconds(1f);
 
@@ -118,10 +118,10 @@ public class FridgeOpener : MonoBehaviour
                     curObject.ClosingTagObject.tag = "Untagged";
             }
 
-            myController.StopCoroutine(three);
-            myController.StopCoroutine(four);
-            three = myController.rightHandPLerp = myController.StartCoroutine(myController.LerpValue(0, 2f, 0.01f));
-            four = myController.rightHandRLerp = myController.StartCoroutine(myController.LerpRightRWeight(0, 2f, 0.01f));
+            myController.StopCoroutine(rightPositionLerp);
+            myController.StopCoroutine(rightRotationLerp);
+            rightPositionLerp = myController.rightHandPLerp = myController.StartCoroutine(myController.LerpValue(0, 2f, 0.01f));
+            rightRotationLerp = myController.rightHandRLerp = myController.StartCoroutine(myController.LerpRightRWeight(0, 2f, 0.01f));
         }
 
         // The target is cleared after one more second, partway through the two second release, on

@@ -5,7 +5,7 @@ public class IkController : MonoBehaviour
 {
     public Transform LeftIkPos, RightIkPos;
     public ChefController myController;
-    private Coroutine one, two, three, four;
+    private Coroutine leftPositionLerp, leftRotationLerp, rightPositionLerp, rightRotationLerp;
 
     // Start is called before the first frame update
     void Start()

@@ -11,7 +11,7 @@ public class IngredientSpread : MonoBehaviour
     public Transform LeftIkPos, RightIkPos;
     public IngredientToSpread ingToSprd;
     public ChefController myController;
-    private Coroutine one, two, three, four;
+    private Coroutine leftPositionLerp, leftRotationLerp, rightPositionLerp, rightRotationLerp;
     private bool spreading = false;
 
     // Start is called before the first frame update
@@ -35,10 +35,10 @@ public class IngredientSpread : MonoBehaviour
             ingToSprd = myController.leftCurPicked.GetComponent<IngredientToSpread>();
             myController.leftStickTarget = LeftIkPos;
             // Runs on myController, so EndSpreading can stop it through the same component.
-            one = myController.leftHandPLerp = myController.StartCoroutine(myController.leftLerpValue(1, 3, 0.01f));
+            leftPositionLerp = myController.leftHandPLerp = myController.StartCoroutine(myController.leftLerpValue(1, 3, 0.01f));
             // Set before waiting, so EndSpreading during the hand lerp still stops it.
             spreading = true;
-            yield return one;
+            yield return leftPositionLerp;
             ingToSprd.Spread(true);
             LeftIkPos.GetComponent<Animator>().enabled = true;
             yield break;
@@ -48,9 +48,9 @@ public class IngredientSpread : MonoBehaviour
         {
             ingToSprd = myController.curPicked.GetComponent<IngredientToSpread>();
             myController.rightStickTarget = RightIkPos;
-            three = myController.rightHandPLerp = myController.StartCoroutine(myController.LerpValue(1, 3, 0.01f));
+            rightPositionLerp = myController.rightHandPLerp = myController.StartCoroutine(myController.LerpValue(1, 3, 0.01f));
             spreading = true;
-            yield return three;
+            yield return rightPositionLerp;
             ingToSprd.Spread(true);
             RightIkPos.GetComponent<Animator>().enabled = true;
             yield break;
@@ -70,14 +70,14 @@ public class IngredientSpread : MonoBehaviour
 
         if(ingToSprd!=null)
         {
-            if (one != null)
+            if (leftPositionLerp != null)
             {
-                myController.StopCoroutine(one);
+                myController.StopCoroutine(leftPositionLerp);
             }
 
-            if (three != null)
+            if (rightPositionLerp != null)
             {
-                myController.StopCoroutine(three);
+                myController.StopCoroutine(rightPositionLerp);
             }
 
 

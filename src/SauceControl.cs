@@ -14,10 +14,10 @@ public class SauceControl : MonoBehaviour
     public bool saucing = false;   //flag for checking saucing 
     public ChefController myController;
     public Choping myChopingController;
-    private Coroutine one;
-    private Coroutine two;
-    private Coroutine three;
-    private Coroutine four;
+    private Coroutine leftPositionLerp;
+    private Coroutine leftRotationLerp;
+    private Coroutine rightPositionLerp;
+    private Coroutine rightRotationLerp;
     // Start is called before the first frame update
     void Start()
     {   
@@ -37,17 +37,17 @@ public class SauceControl : MonoBehaviour
         if(!saucing){
             return;
         }
-        if(one != null){
-            myController.StopCoroutine(one);
+        if(leftPositionLerp != null){
+            myController.StopCoroutine(leftPositionLerp);
         }
-        if(two != null){
-            myController.StopCoroutine(two);
+        if(leftRotationLerp != null){
+            myController.StopCoroutine(leftRotationLerp);
         }
-        if(three != null){
-            myController.StopCoroutine(three);
+        if(rightPositionLerp != null){
+            myController.StopCoroutine(rightPositionLerp);
         }
-        if(four != null){
-            myController.StopCoroutine(four);
+        if(rightRotationLerp != null){
+            myController.StopCoroutine(rightRotationLerp);
         }
         saucing = false;
         sauce.PourSauce(false);
@@ -72,16 +72,16 @@ public class SauceControl : MonoBehaviour
             sauce = myController.leftCurPicked.GetComponent<Sauce>();
             myController.leftStickTarget = LeftIkPos;
             // Stops earlier lerps on the same hand so two lerps never fight over one weight.
-            if(one != null){
-                myController.StopCoroutine(one);
+            if(leftPositionLerp != null){
+                myController.StopCoroutine(leftPositionLerp);
             }
-            if(two != null){
-                myController.StopCoroutine(two);
+            if(leftRotationLerp != null){
+                myController.StopCoroutine(leftRotationLerp);
             }
-            one = myController.leftHandPLerp = myController.StartCoroutine(myController.leftLerpValue(1,3,0.01f));
-            two = myController.leftHandRLerp = myController.StartCoroutine(myController.LerpLeftRWeight(1,1.5f,0.01f));
+            leftPositionLerp = myController.leftHandPLerp = myController.StartCoroutine(myController.leftLerpValue(1,3,0.01f));
+            leftRotationLerp = myController.leftHandRLerp = myController.StartCoroutine(myController.LerpLeftRWeight(1,1.5f,0.01f));
             saucing = true;
-            yield return two;
+            yield return leftRotationLerp;
             sauce.PourSauce(true);
             
         }else if(myController.curPicked != null && myController.curPicked.GetComponent<Sauce>() ){
@@ -90,16 +90,16 @@ public class SauceControl : MonoBehaviour
             GeneralMethods.ChangeLayer(gameObject, "Camera1", true);
             sauce = myController.curPicked.GetComponent<Sauce>();
             myController.rightStickTarget = RightIkPos;
-            if(three != null){
-                myController.StopCoroutine(three);
+            if(rightPositionLerp != null){
+                myController.StopCoroutine(rightPositionLerp);
             }
-            if(four != null){
-                myController.StopCoroutine(four);
+            if(rightRotationLerp != null){
+                myController.StopCoroutine(rightRotationLerp);
             }
-            three = myController.rightHandPLerp = myController.StartCoroutine(myController.LerpValue(1,3,0.01f));
-            four = myController.rightHandRLerp = myController.StartCoroutine(myController.LerpRightRWeight(1,1.5f,0.01f));
+            rightPositionLerp = myController.rightHandPLerp = myController.StartCoroutine(myController.LerpValue(1,3,0.01f));
+            rightRotationLerp = myController.rightHandRLerp = myController.StartCoroutine(myController.LerpRightRWeight(1,1.5f,0.01f));
             saucing = true;
-            yield return four;
+            yield return rightRotationLerp;
             sauce.PourSauce(true);
         }else {
             WarningText.warning.ShowWarning("Pick Up A Sauce Bottle First", 2f);
