@@ -132,10 +132,10 @@ public class Choping : MonoBehaviour
         choppingBtn.SetActive(!chopping);
         endBtn.SetActive(chopping);
         // Stopping this component's coroutines before starting the per-frame loops cancels any
-        // slice in progress and any earlier update or slice-count loop; the IK lerps survive
+        // slice in progress and any earlier hand-tracking or slice-count loop; the IK lerps survive
         // because they run on myController.
         StopAllCoroutines();
-        StartCoroutine(update());
+        StartCoroutine(TrackHandPoints());
         StartCoroutine(checkRemaingSlices());
         // Reparenting waits a tenth of a second, after the IK targets are set and the lerps have
         // started.
@@ -183,8 +183,8 @@ public class Choping : MonoBehaviour
         rightCrossHair.SetActive(true);
         choppingBtn.SetActive(!chopping);
         endBtn.SetActive(chopping);
-        // This also ends the update loop and the remaining-slices check; chopping is already false
-        // by this point.
+        // This also ends the hand-tracking loop and the remaining-slices check; chopping is already
+        // false by this point.
         StopAllCoroutines();
         SetOrignalHierarchy();
         SliceBtn.SetActive(false);
@@ -200,7 +200,7 @@ public class Choping : MonoBehaviour
     /// <summary>
     /// Copies the hand points into the controller every frame, for as long as chopping stays true.
     /// </summary>
-    IEnumerator update()
+    IEnumerator TrackHandPoints()
     {
         while (chopping)
         {

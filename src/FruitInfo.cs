@@ -79,11 +79,11 @@ public class FruitInfo : MonoBehaviour
     {
         // There are two 0.2 boxes: a trigger for overlap detection and a solid one for physics
         // contact.
-        var bxc_0 = ChoppedPieces.AddComponent<BoxCollider>();
-        bxc_0.isTrigger = true;
-        bxc_0.size = new Vector3(0.2f, 0.2f, 0.2f);
-        var bxc_1 = ChoppedPieces.AddComponent<BoxCollider>();
-        bxc_1.size = new Vector3(0.2f, 0.2f, 0.2f);
+        var triggerBox = ChoppedPieces.AddComponent<BoxCollider>();
+        triggerBox.isTrigger = true;
+        triggerBox.size = new Vector3(0.2f, 0.2f, 0.2f);
+        var solidBox = ChoppedPieces.AddComponent<BoxCollider>();
+        solidBox.size = new Vector3(0.2f, 0.2f, 0.2f);
 
         ChoppedPieces.tag = "Pickable";
         pickable = ChoppedPieces.AddComponent<Pickable>();

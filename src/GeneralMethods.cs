@@ -21,23 +21,23 @@ public class GeneralMethods
 
     public static void ChangeLayer(GameObject obj, string layer, bool ApplyOnChildren)
     {
-        int tempLayer = LayerMask.NameToLayer(layer);
-        obj.layer = tempLayer;
+        int layerIndex = LayerMask.NameToLayer(layer);
+        obj.layer = layerIndex;
 
         if(ApplyOnChildren)
         {
             for (int i = 0; i < obj.transform.childCount; i++)
             {
-                Transform tempTransform = obj.transform.GetChild(i);
+                Transform child = obj.transform.GetChild(i);
                 // Children that have children recurse, and that call sets their own layer too.
                 // Leaf children are set directly, so the whole subtree ends on the layer.
-                if(tempTransform.childCount>0)
+                if(child.childCount>0)
                 {
-                    ChangeLayer(tempTransform.gameObject,layer,true);
+                    ChangeLayer(child.gameObject,layer,true);
                 }
                 else
                 {
-                    tempTransform.gameObject.layer = tempLayer;
+                    child.gameObject.layer = layerIndex;
                 }
             }
         }

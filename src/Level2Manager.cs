@@ -95,18 +95,18 @@ public class Level2Manager : MonoBehaviour
         IngBtnEndAction.enabled = true;
         // Assumes the pizza has at least two BoxColliders; fewer throws here and stops the
         // coroutine.
-        BoxCollider[] fourObjCol = OrgPizza.GetComponents<BoxCollider>();
-        fourObjCol[0].enabled = true;
-        fourObjCol[1].enabled = true;
+        BoxCollider[] pizzaColliders = OrgPizza.GetComponents<BoxCollider>();
+        pizzaColliders[0].enabled = true;
+        pizzaColliders[1].enabled = true;
         OrgPizza.GetComponent<Pickable>().enabled = true;
         // Baking is attached at runtime so the pizza cannot be baked before all ingredients are
         // on.
-        BakeObject fourObj = OrgPizza.AddComponent<BakeObject>();
-        fourObj.OnBakingCompleted = new UnityEvent();
-        fourObj.OnBakingCompleted.AddListener(changePizzaOnBake);
+        BakeObject pizzaBake = OrgPizza.AddComponent<BakeObject>();
+        pizzaBake.OnBakingCompleted = new UnityEvent();
+        pizzaBake.OnBakingCompleted.AddListener(changePizzaOnBake);
         // Baking time is 15 with oven index 1; the completion event swaps to the baked model.
-        fourObj.bakingTime = 15;
-        fourObj.ovenInd = 1;
+        pizzaBake.bakingTime = 15;
+        pizzaBake.ovenInd = 1;
         LevelIndicatorManager.lvlIndMgr.AddZeroReplacingIndicator(OrgPizza.transform);
         // The oven steps are gated in order: door opened, pizza placed (set by PutToBake), door
         // closed again.

@@ -7,7 +7,7 @@ using UnityEngine.UI;
 /// </summary>
 public class ObjectiveTextPrint : MonoBehaviour
 {
-    Text text1;
+    Text objectiveText;
     string[] ObjectiveDialogues = new string[] { "Provide Fuel Services In City.", "A Flight Needs Refill. Provide Refueling Service.\nHint: Flight Location is Shown In Map.", 
                                                  "A Navy Ship in Sea Needs Two Fuel Barrels. Fuel Barrel are Lying in Navy Headquarter. Provide Your Services.\nHint: Barrels Location is Shown In Map.", "City Goes Under Petrolium Strike. You Are to Porvide Refueling Services To People.", 
                                                  "An Air Force Fighter Jet Needs Refuel. Provide Your Service So That He Can Return to His Mission As Quickly As Possible.", "Each Navy Ship In Sea Around City Needs A Fuel Barrel Collection. Provide Your Service.\nHint: Barrels Location is Shown In Map.", 
@@ -21,12 +21,12 @@ public class ObjectiveTextPrint : MonoBehaviour
     }
     void OnEnable()
     {
-        text1 = GetComponent<Text>();
+        objectiveText = GetComponent<Text>();
         // Only a Text whose content is exactly "O" gets typed out; any other content is left
         // untouched.
-        if (text1.text.Equals("O"))
+        if (objectiveText.text.Equals("O"))
         {
-            text1.text = string.Empty;
+            objectiveText.text = string.Empty;
             // Global.Level is 1-based; level 1 shows ObjectiveDialogues[0], and a level above 17
             // throws.
             GetString(Global.Level);
@@ -35,13 +35,13 @@ public class ObjectiveTextPrint : MonoBehaviour
     public void GetString(int strIndex)
     {
         // strIndex below 1 or above the array length throws an index error.
-        StartCoroutine(PrintText(ObjectiveDialogues[strIndex - 1], text1));
+        StartCoroutine(PrintText(ObjectiveDialogues[strIndex - 1], objectiveText));
     }
-    IEnumerator PrintText(string str, Text text1)
+    IEnumerator PrintText(string str, Text objectiveText)
     {
         for (int i = 0; i < str.Length; i++)
         {
-            text1.text = text1.text + str[i];
+            objectiveText.text = objectiveText.text + str[i];
             // WaitForSeconds(0) still yields, giving one character per frame, so a 60-character
             // objective takes about 60 frames.
             yield return new WaitForSeconds(0);
@@ -54,7 +54,7 @@ public class ObjectiveTextPrint : MonoBehaviour
     /// </summary>
     void OnDisable()
     {
-        text1.text = string.Empty;
-        text1.text = ObjectiveDialogues[Global.Level - 1];
+        objectiveText.text = string.Empty;
+        objectiveText.text = ObjectiveDialogues[Global.Level - 1];
     }
 }
