@@ -38,10 +38,10 @@ public class CrossHair : MonoBehaviour {
         mainCam			= Camera.main;
         PickBtnImg		= PickBtn.GetComponent<Image>();
         drawRayColor	= new Color(1f, 0.922f, 0.016f, 1f); // Just for visual
-        // Integer division happens before the cast, so a 1081-pixel-wide screen gives x = 540. The
+        // Integer division truncates, so a 1081-pixel-wide screen gives x = 540. The
         // centre is computed once here, so later resolution changes are not followed.
-        GetComponent<RectTransform>().position = new Vector3((float)(Screen.width/2), (float)(Screen.height/2), 0);     //crosshair will be fixed in center of screen
-        screenRaycastPosition = new Vector3((float)(Screen.width/2), (float)(Screen.height/2), 0);
+        GetComponent<RectTransform>().position = new Vector3(Screen.width/2, Screen.height/2, 0);     //crosshair will be fixed in center of screen
+        screenRaycastPosition = new Vector3(Screen.width/2, Screen.height/2, 0);
         // handName is the label shown whenever no usable target is aimed at.
         if(leftCrosshair)
             handName = "Left Hand";
@@ -52,7 +52,7 @@ public class CrossHair : MonoBehaviour {
     {
         //--Below is needed only to draw ray from player's hand toward crosshair
         Ray ray                 = mainCam.ScreenPointToRay(screenRaycastPosition);
-        Vector3 direction       = mainCam.ScreenPointToRay(new Vector3((float)(Screen.width/2), (float)(Screen.height/2), 0)).direction;
+        Vector3 direction       = mainCam.ScreenPointToRay(new Vector3(Screen.width/2, Screen.height/2, 0)).direction;
         Debug.DrawRay(ray.origin, direction * controller.rightHandRange, drawRayColor);
         //--Above is needed only to draw ray from player's hand toward crosshair
 

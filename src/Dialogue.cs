@@ -24,7 +24,6 @@ public class Dialogue : MonoBehaviour
     }
     public void UpdateDlg(string newDlg)
     {
-        curDlg = string.Empty;
         curDlg = newDlg;
         // Stopping the running typewriter keeps two lines from being typed into the text at once.
         StopAllCoroutines();

@@ -122,7 +122,6 @@ public class EnvoirnmentSelection : MonoBehaviour
 
     IEnumerator LoadScene()
     {
-        float time = Time.time;
         loading.SetActive(true);
         // Realtime wait, so the loading screen appears even if timeScale is 0.
         yield return new WaitForSecondsRealtime(0.1f);

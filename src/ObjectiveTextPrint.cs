@@ -54,7 +54,6 @@ public class ObjectiveTextPrint : MonoBehaviour
     /// </summary>
     void OnDisable()
     {
-        objectiveText.text = string.Empty;
         objectiveText.text = ObjectiveDialogues[Global.Level - 1];
     }
 }

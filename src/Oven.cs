@@ -41,8 +41,7 @@ public class Oven : MonoBehaviour
         // The Contains check stops a collider that re-enters from being baked twice.
         if (collider.GetComponent<BakeObject>()  && collider.GetComponent<BakeObject>().ovenInd == ind && !BakingObject.Contains(collider.GetComponent<BakeObject>()) )
         {
-            BakeObject bo = collider.GetComponent<BakeObject>();
-			BakingObject.Add(bo);
+			BakingObject.Add(collider.GetComponent<BakeObject>());
         }
     }
 
@@ -50,8 +49,7 @@ public class Oven : MonoBehaviour
     {
         if (collider.GetComponent<BakeObject>())
         {
-            BakeObject bo = collider.GetComponent<BakeObject>();
-			BakingObject.Remove(bo);
+			BakingObject.Remove(collider.GetComponent<BakeObject>());
         }
         ObjectsToMoveWithGrill.Remove(collider.transform);
     }

@@ -41,10 +41,9 @@ public class Sauce : MonoBehaviour
                 PourSauce(false);
             }
 
-            Vector3 newScale = SauceObject.localScale;
             // Once z leads the x/y average by more than 0.1, a single leveling pass starts; the
             // flag prevents overlapping passes.
-            if(newScale.z - (SauceObject.localScale.x + SauceObject.localScale.y)/2.0f  >0.1f && !leveling) {
+            if(SauceObject.localScale.z - (SauceObject.localScale.x + SauceObject.localScale.y)/2.0f  >0.1f && !leveling) {
                 StartCoroutine(LevelTheSurface());
             }
             yield return null;
@@ -60,7 +59,6 @@ public class Sauce : MonoBehaviour
     /// </summary>
     IEnumerator LevelTheSurface() {
         leveling = true;
-        Vector3 newScale = SauceObject.localScale;
         float moveRemaining = SauceObject.localScale.z - (SauceObject.localScale.x + SauceObject.localScale.y)/2.0f;
 
         while(moveRemaining > 0.01f) {
