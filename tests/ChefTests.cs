@@ -4,7 +4,7 @@ using Xunit;
 public class ChefTests
 {
     [Fact]
-    public void J17_AimPickAndDropEitherHand()
+    public void AimPickAndDropEitherHand()
     {
         var kitchen = new Kitchen();
         var chef = kitchen.chef;
@@ -60,7 +60,7 @@ public class ChefTests
     }
 
     [Fact]
-    public void J23_Burner()
+    public void Burner()
     {
         var kitchen = new Kitchen();
         var knob = kitchen.Item<HearthBurner>("Knob", new Vector3(0, 1.6f, 0.8f), "Burner", 0.1f);
@@ -131,7 +131,7 @@ public class ChefTests
     }
 
     [Fact]
-    public void J24_FridgeAndOvenDoors()
+    public void FridgeAndOvenDoors()
     {
         var kitchen = new Kitchen();
         var fridge = kitchen.Item<OpenningObject>("Fridge Door", new Vector3(0, 1.6f, 1), "Fridge", 0.4f);
@@ -189,7 +189,7 @@ public class ChefTests
     }
 
     [Fact]
-    public void J25_WorkSpots()
+    public void WorkSpots()
     {
         var kitchen = new Kitchen();
         var spot = kitchen.Spot("Saucing Spot", new Vector3(0, 0, 3), true);

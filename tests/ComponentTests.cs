@@ -7,7 +7,7 @@ using Xunit;
 public class ComponentTests
 {
     [Fact]
-    public void J30_Purchases()
+    public void Purchases()
     {
         var manager = Game.Play(1);
         var store = Scenes.Add<MyIAP>("Store");
@@ -24,7 +24,7 @@ public class ComponentTests
     }
 
     [Fact]
-    public void J31_LinksInText()
+    public void LinksInText()
     {
         Game.Fresh();
         var panel = Scenes.Make("Credits Panel");
@@ -40,7 +40,7 @@ public class ComponentTests
     }
 
     [Fact]
-    public void J32_WireAndCentreOfMass()
+    public void WireAndCentreOfMass()
     {
         Game.Fresh();
         var wire = Scenes.Add<AmazingWire>("Wire");
@@ -68,7 +68,7 @@ public class ComponentTests
     }
 
     [Fact]
-    public void J32_Hierarchy()
+    public void Hierarchy()
     {
         Game.Fresh();
         var holder = Scenes.Add<DummyParent>("Holder");
@@ -104,7 +104,7 @@ public class ComponentTests
     }
 
     [Fact]
-    public void J32_LooksInputAndEditor()
+    public void LooksInputAndEditor()
     {
         Game.Fresh();
         var textures = new[] { new Texture() };

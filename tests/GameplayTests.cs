@@ -12,7 +12,7 @@ public class ResumeReceiver : MonoBehaviour
 public class GameplayTests
 {
     [Fact]
-    public void J07_GameplayStart()
+    public void GameplayStart()
     {
         var manager = Game.Play(2, tutorial: true);
         Assert.True(manager.LevelOns[1].activeSelf);
@@ -40,7 +40,7 @@ public class GameplayTests
     }
 
     [Fact]
-    public void J11_PauseAndObjectives()
+    public void PauseAndObjectives()
     {
         var manager = Game.Play(1);
         manager.Pause();
@@ -77,7 +77,7 @@ public class GameplayTests
     }
 
     [Fact]
-    public void J12_LevelFailedAndResume()
+    public void LevelFailedAndResume()
     {
         var manager = Game.Play(1);
         var receiver = manager.levels[0].AddComponent<ResumeReceiver>();
@@ -114,7 +114,7 @@ public class GameplayTests
     }
 
     [Fact]
-    public void J13_DeliverAndComplete()
+    public void DeliverAndComplete()
     {
         var manager = Game.Play(2);
         PlayerPrefs.SetInt("CompletedLevels", 4);
@@ -179,7 +179,7 @@ public class GameplayTests
     }
 
     [Fact]
-    public void J14_RateUs()
+    public void RateUs()
     {
         var manager = Game.Play(1);
         manager.RateUs();

@@ -8,7 +8,7 @@ public class KitchenTests
     static string Toast => WarningText.warning.text.text;
 
     [Fact]
-    public void J18_Chop()
+    public void Chop()
     {
         var kitchen = new Kitchen().Tools();
         var chopping = kitchen.chopping;
@@ -63,7 +63,7 @@ public class KitchenTests
     }
 
     [Fact]
-    public void J19_PourSauce()
+    public void PourSauce()
     {
         var kitchen = new Kitchen().Tools();
         kitchen.saucing.SuacingCall();
@@ -100,7 +100,7 @@ public class KitchenTests
     }
 
     [Fact]
-    public void J20_SpreadAnIngredient()
+    public void SpreadAnIngredient()
     {
         var kitchen = new Kitchen().Tools();
         kitchen.spreading.SpreadIngredients();
@@ -136,7 +136,7 @@ public class KitchenTests
     }
 
     [Fact]
-    public void J21_BuildADish()
+    public void BuildADish()
     {
         var kitchen = new Kitchen();
         var dish = kitchen.Dish("Plate", new Vector3(3, 1, 0), "Bread", "Cheese", "Tomato");
@@ -181,7 +181,7 @@ public class KitchenTests
     }
 
     [Fact]
-    public void J22_Bake()
+    public void Bake()
     {
         var kitchen = new Kitchen();
         var oven = kitchen.Oven(0);

@@ -7,7 +7,7 @@ public class LevelTests
     static string Line => Dialogue.DLG.curDlg;
 
     [Fact]
-    public void J26_LevelTwoPizza()
+    public void LevelTwoPizza()
     {
         var kitchen = new Kitchen(2).Tools();
         var chef = kitchen.chef;
@@ -117,7 +117,7 @@ public class LevelTests
     }
 
     [Fact]
-    public void J27_LevelFourSandwiches()
+    public void LevelFourSandwiches()
     {
         var kitchen = new Kitchen(4);
         var flow = Scenes.Add<Level4Manager>("Sandwich Flow", kitchen.manager.levels[3].transform);
@@ -165,7 +165,7 @@ public class LevelTests
     }
 
     [Fact]
-    public void J28_SaladLevel()
+    public void SaladLevel()
     {
         var kitchen = new Kitchen(3);
         var flow = Scenes.Add<SaladLevelManager>("Salad Flow", kitchen.manager.levels[2].transform);
@@ -199,7 +199,7 @@ public class LevelTests
     }
 
     [Fact]
-    public void J29_Indicators()
+    public void Indicators()
     {
         var kitchen = new Kitchen(5);
         var indicators = kitchen.manager.offScnInd.indicators;

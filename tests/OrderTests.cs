@@ -6,7 +6,7 @@ using Xunit;
 public class OrderTests
 {
     [Fact]
-    public void J08_TakeTheOrder()
+    public void TakeTheOrder()
     {
         var manager = Game.Play(1);
         Engine.Run(3.1f);
@@ -30,7 +30,7 @@ public class OrderTests
     }
 
     [Fact]
-    public void J09_LevelTimer()
+    public void LevelTimer()
     {
         var manager = Game.Play(1);
         var timer = TimeController.Instance;
@@ -57,7 +57,7 @@ public class OrderTests
     }
 
     [Fact]
-    public void J10_MoreWaitingTime()
+    public void MoreWaitingTime()
     {
         var manager = Game.Play(1);
         var timer = TimeController.Instance;
@@ -84,7 +84,7 @@ public class OrderTests
     }
 
     [Fact]
-    public void J15_Messages()
+    public void Messages()
     {
         var manager = Game.Play(1);
         var warning = WarningText.warning;
@@ -125,7 +125,7 @@ public class OrderTests
     }
 
     [Fact]
-    public void J15_HumanMessageFollowsItsTarget()
+    public void HumanMessageFollowsItsTarget()
     {
         Game.Play(1);
         Scenes.Add<Camera>("Camera").tag = "MainCamera";
@@ -151,7 +151,7 @@ public class OrderTests
     }
 
     [Fact]
-    public void J16_CustomersAndOrder()
+    public void CustomersAndOrder()
     {
         var manager = Game.Play(1);
         var customers = Object.FindObjectsOfType<CustomerOnOff>();

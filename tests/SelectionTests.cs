@@ -9,7 +9,7 @@ public class SelectionTests
         selection.locks.Select(l => l.GetComponentInParent<Button>().interactable).ToArray();
 
     [Fact]
-    public void J01_LevelSelectionOpens()
+    public void LevelSelectionOpens()
     {
         Game.Fresh();
         PlayerPrefs.SetInt("CompletedLevels", 2);
@@ -37,7 +37,7 @@ public class SelectionTests
     }
 
     [Fact]
-    public void J02_PickLevelAndPlay()
+    public void PickLevelAndPlay()
     {
         Game.Fresh();
         var selection = Game.Selection();
@@ -58,7 +58,7 @@ public class SelectionTests
     }
 
     [Fact]
-    public void J03_AgeAndGenderPrompt()
+    public void AgeAndGenderPrompt()
     {
         Game.Fresh();
         var selection = Game.Selection();
@@ -88,7 +88,7 @@ public class SelectionTests
     }
 
     [Fact]
-    public void J04_UnlockNextLevel()
+    public void UnlockNextLevel()
     {
         Game.Fresh();
         PlayerPrefs.SetInt("CompletedLevels", 2);
@@ -116,7 +116,7 @@ public class SelectionTests
     }
 
     [Fact]
-    public void J05_SoundOnOff()
+    public void SoundOnOff()
     {
         Game.Fresh();
         var selection = Game.Selection();
@@ -141,7 +141,7 @@ public class SelectionTests
     }
 
     [Fact]
-    public void J06_BackToMainMenu()
+    public void BackToMainMenu()
     {
         Game.Fresh();
         var selection = Game.Selection();
