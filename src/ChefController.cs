@@ -91,7 +91,7 @@ public class ChefController : MonoBehaviour
             // rightHandPWeight in the same frame would pull it in opposite directions.
             if (rightHandPLerp != null)
                 StopCoroutine(rightHandPLerp);
-            rightHandPLerp = StartCoroutine(LerpValue(1, 1.5f, 0.01f));
+            rightHandPLerp = StartCoroutine(LerpRightPWeight(1, 1.5f, 0.01f));
 
             StartCoroutine(LeanForward(false, rightTarget, 0));
 
@@ -101,7 +101,7 @@ public class ChefController : MonoBehaviour
 
             if (rightHandPLerp != null)
                 StopCoroutine(rightHandPLerp);
-            rightHandPLerp = StartCoroutine(LerpValue(0f, 1.5f, 0.01f));
+            rightHandPLerp = StartCoroutine(LerpRightPWeight(0f, 1.5f, 0.01f));
         }
 
         else if (rightHandOccupied)
@@ -113,7 +113,7 @@ public class ChefController : MonoBehaviour
                 StopCoroutine(rightHandPLerp);
             // Yielding on the coroutine waits until the weight is within 0.05 of 1. This way the
             // item is released only once the hand is extended.
-            yield return rightHandPLerp = StartCoroutine(LerpValue(1, 2f, 0.05f));
+            yield return rightHandPLerp = StartCoroutine(LerpRightPWeight(1, 2f, 0.05f));
 
             animator.SetBool("Grab", false);
             if (curPicked != null)
@@ -122,7 +122,7 @@ public class ChefController : MonoBehaviour
             // Clear the reference before lowering the weight. The hand eases back with no item
             // attached.
             curPicked = null;
-            yield return rightHandPLerp = StartCoroutine(LerpValue(0, 2f, 0.01f));
+            yield return rightHandPLerp = StartCoroutine(LerpRightPWeight(0, 2f, 0.01f));
             // Cleared only after the weight returns near 0. Until then, this hand still counts as
             // holding something.
             rightHandOccupied = false;
@@ -142,13 +142,13 @@ public class ChefController : MonoBehaviour
 
             if (leftHandPLerp != null)
                 StopCoroutine(leftHandPLerp);
-            leftHandPLerp = StartCoroutine(leftLerpValue(1, 1.5f, 0.01f));
+            leftHandPLerp = StartCoroutine(LerpLeftPWeight(1, 1.5f, 0.01f));
 
             StartCoroutine(LeanForward(true, leftTarget, 0));
             yield return new WaitUntil(() => leftHandOccupied);
             if (leftHandPLerp != null)
                 StopCoroutine(leftHandPLerp);
-            leftHandPLerp = StartCoroutine(leftLerpValue(0f, 1.5f, 0.01f));
+            leftHandPLerp = StartCoroutine(LerpLeftPWeight(0f, 1.5f, 0.01f));
         }
 
         else if (leftHandOccupied)
@@ -158,14 +158,14 @@ public class ChefController : MonoBehaviour
             lPos = hit.point + Vector3.up * 0.2f;
             if (leftHandPLerp != null)
                 StopCoroutine(leftHandPLerp);
-            yield return leftHandPLerp = StartCoroutine(leftLerpValue(1, 2f, 0.05f));
+            yield return leftHandPLerp = StartCoroutine(LerpLeftPWeight(1, 2f, 0.05f));
 
             animator.SetBool("L_Grab", false);
             if (leftCurPicked != null)
                 leftCurPicked.DropMe();
 
             leftCurPicked = null;
-            yield return leftHandPLerp = StartCoroutine(leftLerpValue(0, 2f, 0.01f));
+            yield return leftHandPLerp = StartCoroutine(LerpLeftPWeight(0, 2f, 0.01f));
             leftHandOccupied = false;
         }
     }
@@ -189,7 +189,7 @@ public class ChefController : MonoBehaviour
           
           if (rightHandPLerp != null)
               StopCoroutine(rightHandPLerp);
-          rightHandPLerp = StartCoroutine(LerpValue(1, 1f, 0.01f));
+          rightHandPLerp = StartCoroutine(LerpRightPWeight(1, 1f, 0.01f));
 
           StartCoroutine(LeanForward(false,rightTarget, 0));
           yield return new WaitUntil(() => brunerGrabed);
@@ -204,7 +204,7 @@ public class ChefController : MonoBehaviour
 
           if (rightHandPLerp != null)
               StopCoroutine(rightHandPLerp);
-          rightHandPLerp = StartCoroutine(LerpValue(0f, 1f, 0.01f));
+          rightHandPLerp = StartCoroutine(LerpRightPWeight(0f, 1f, 0.01f));
         
     }
 
@@ -215,7 +215,7 @@ public class ChefController : MonoBehaviour
           
           if (leftHandPLerp != null)
               StopCoroutine(leftHandPLerp);
-              leftHandPLerp = StartCoroutine(leftLerpValue(1, 1f, 0.01f));
+              leftHandPLerp = StartCoroutine(LerpLeftPWeight(1, 1f, 0.01f));
 
               leftHandRLerp = StartCoroutine(LerpLeftRWeight(1f,1f,0.1f));
 
@@ -230,7 +230,7 @@ public class ChefController : MonoBehaviour
 
           if (leftHandPLerp != null)
               StopCoroutine(leftHandPLerp);
-          Coroutine lowering = leftHandPLerp = StartCoroutine(leftLerpValue(0f, 1f, 0.01f));
+          Coroutine lowering = leftHandPLerp = StartCoroutine(LerpLeftPWeight(0f, 1f, 0.01f));
 
           leftHandRLerp = StartCoroutine(LerpLeftRWeight(0f,1f,0.1f));
           // A pick that takes this hand stops the lowering; the knob is let go then as well.
@@ -246,7 +246,7 @@ public class ChefController : MonoBehaviour
           
           if (rightHandPLerp != null)
               StopCoroutine(rightHandPLerp);
-          rightHandPLerp = StartCoroutine(LerpValue(1, 1f, 0.01f));
+          rightHandPLerp = StartCoroutine(LerpRightPWeight(1, 1f, 0.01f));
 
           rightHandRLerp = StartCoroutine(LerpRightRWeight(1f,1f,0.1f));
 
@@ -262,7 +262,7 @@ public class ChefController : MonoBehaviour
 
           if (rightHandPLerp != null)
               StopCoroutine(rightHandPLerp);
-          Coroutine lowering = rightHandPLerp = StartCoroutine(LerpValue(0f, 1f, 0.01f));
+          Coroutine lowering = rightHandPLerp = StartCoroutine(LerpRightPWeight(0f, 1f, 0.01f));
 
           rightHandRLerp = StartCoroutine(LerpRightRWeight(0f,1f,0.1f));
           yield return new WaitUntil(() => rightHandPLerp != lowering || rightHandPWeight <= 0.01f);
@@ -307,7 +307,7 @@ public class ChefController : MonoBehaviour
         }
     }
 
-    public IEnumerator LerpValue(float target, float speed, float sharpThreshold)
+    public IEnumerator LerpRightPWeight(float target, float speed, float sharpThreshold)
     {
         // Stops the lerp running on this weight, kept in rightHandPLerp; every caller keeps the new
         // one there, so two lerps never pull one weight.
@@ -357,7 +357,7 @@ public class ChefController : MonoBehaviour
         }
     }
 
-    public IEnumerator leftLerpValue(float target, float speed, float sharpThreshold)
+    public IEnumerator LerpLeftPWeight(float target, float speed, float sharpThreshold)
     {
         if (leftHandPLerp != null)
             StopCoroutine(leftHandPLerp);

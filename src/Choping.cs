@@ -121,8 +121,8 @@ public class Choping : MonoBehaviour
         myController.rightStickTarget = rightHandPoint;
         // The four lerp handles are kept so EndChoping can stop them before lerping the same
         // weights back to 0.
-        rightPositionLerp = myController.rightHandPLerp = myController.StartCoroutine(myController.LerpValue(1f, 1, 0.01f));
-        leftPositionLerp = myController.leftHandPLerp = myController.StartCoroutine(myController.leftLerpValue(1f, 1, 0.01f));
+        rightPositionLerp = myController.rightHandPLerp = myController.StartCoroutine(myController.LerpRightPWeight(1f, 1, 0.01f));
+        leftPositionLerp = myController.leftHandPLerp = myController.StartCoroutine(myController.LerpLeftPWeight(1f, 1, 0.01f));
         rightRotationLerp = myController.rightHandRLerp = myController.StartCoroutine(myController.LerpRightRWeight(1f, 1, 0.01f));
         leftRotationLerp = myController.leftHandRLerp = myController.StartCoroutine(myController.LerpLeftRWeight(1f, 1, 0.01f));
         chopping = true;
@@ -174,8 +174,8 @@ public class Choping : MonoBehaviour
         myController.StopCoroutine(leftPositionLerp);
         myController.StopCoroutine(rightRotationLerp);
         myController.StopCoroutine(leftRotationLerp);
-        myController.rightHandPLerp = myController.StartCoroutine(myController.LerpValue(0f, 2, 0.01f));
-        myController.leftHandPLerp = myController.StartCoroutine(myController.leftLerpValue(0f, 2, 0.01f));
+        myController.rightHandPLerp = myController.StartCoroutine(myController.LerpRightPWeight(0f, 2, 0.01f));
+        myController.leftHandPLerp = myController.StartCoroutine(myController.LerpLeftPWeight(0f, 2, 0.01f));
         myController.rightHandRLerp = myController.StartCoroutine(myController.LerpRightRWeight(0f, 2, 0.01f));
         myController.leftHandRLerp = myController.StartCoroutine(myController.LerpLeftRWeight(0f, 2, 0.01f));
         chopping = false;

@@ -59,7 +59,7 @@ public class FridgeOpener : MonoBehaviour
                 myController.StopCoroutine(leftPositionLerp);
                 myController.StopCoroutine(leftRotationLerp);
             }
-            leftPositionLerp = myController.leftHandPLerp = myController.StartCoroutine(myController.leftLerpValue(1, 1f, 0.01f));
+            leftPositionLerp = myController.leftHandPLerp = myController.StartCoroutine(myController.LerpLeftPWeight(1, 1f, 0.01f));
             leftRotationLerp = myController.leftHandRLerp = myController.StartCoroutine(myController.LerpLeftRWeight(1, 1f, 0.01f));
             myController.StartCoroutine(myController.LeanForward(true, myController.leftStickTarget));
             // Door moves only after the one second the hand takes to reach it.
@@ -85,7 +85,7 @@ public class FridgeOpener : MonoBehaviour
             myController.StopCoroutine(leftPositionLerp);
             myController.StopCoroutine(leftRotationLerp);
             // Release over two seconds, slower than the one second reach.
-            leftPositionLerp = myController.leftHandPLerp = myController.StartCoroutine(myController.leftLerpValue(0, 2f, 0.01f));
+            leftPositionLerp = myController.leftHandPLerp = myController.StartCoroutine(myController.LerpLeftPWeight(0, 2f, 0.01f));
             leftRotationLerp = myController.leftHandRLerp = myController.StartCoroutine(myController.LerpLeftRWeight(0, 2f, 0.01f));
         }
         else
@@ -97,7 +97,7 @@ public class FridgeOpener : MonoBehaviour
                 myController.StopCoroutine(rightPositionLerp);
                 myController.StopCoroutine(rightRotationLerp);
             }
-            rightPositionLerp = myController.rightHandPLerp = myController.StartCoroutine(myController.LerpValue(1, 1f, 0.01f));
+            rightPositionLerp = myController.rightHandPLerp = myController.StartCoroutine(myController.LerpRightPWeight(1, 1f, 0.01f));
             rightRotationLerp = myController.rightHandRLerp = myController.StartCoroutine(myController.LerpRightRWeight(1, 1f, 0.01f));
             myController.StartCoroutine(myController.LeanForward(false, myController.rightStickTarget));
             yield return new WaitForSeconds(1f);
@@ -120,7 +120,7 @@ public class FridgeOpener : MonoBehaviour
 
             myController.StopCoroutine(rightPositionLerp);
             myController.StopCoroutine(rightRotationLerp);
-            rightPositionLerp = myController.rightHandPLerp = myController.StartCoroutine(myController.LerpValue(0, 2f, 0.01f));
+            rightPositionLerp = myController.rightHandPLerp = myController.StartCoroutine(myController.LerpRightPWeight(0, 2f, 0.01f));
             rightRotationLerp = myController.rightHandRLerp = myController.StartCoroutine(myController.LerpRightRWeight(0, 2f, 0.01f));
         }
 

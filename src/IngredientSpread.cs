@@ -35,7 +35,7 @@ public class IngredientSpread : MonoBehaviour
             ingToSprd = myController.leftCurPicked.GetComponent<IngredientToSpread>();
             myController.leftStickTarget = LeftIkPos;
             // Runs on myController, so EndSpreading can stop it through the same component.
-            leftPositionLerp = myController.leftHandPLerp = myController.StartCoroutine(myController.leftLerpValue(1, 3, 0.01f));
+            leftPositionLerp = myController.leftHandPLerp = myController.StartCoroutine(myController.LerpLeftPWeight(1, 3, 0.01f));
             // Set before waiting, so EndSpreading during the hand lerp still stops it.
             spreading = true;
             yield return leftPositionLerp;
@@ -48,7 +48,7 @@ public class IngredientSpread : MonoBehaviour
         {
             ingToSprd = myController.curPicked.GetComponent<IngredientToSpread>();
             myController.rightStickTarget = RightIkPos;
-            rightPositionLerp = myController.rightHandPLerp = myController.StartCoroutine(myController.LerpValue(1, 3, 0.01f));
+            rightPositionLerp = myController.rightHandPLerp = myController.StartCoroutine(myController.LerpRightPWeight(1, 3, 0.01f));
             spreading = true;
             yield return rightPositionLerp;
             ingToSprd.Spread(true);
@@ -88,8 +88,8 @@ public class IngredientSpread : MonoBehaviour
             LeftIkPos.GetComponent<Animator>().enabled = false;
 
             // Both hands are lerped back and both targets are cleared, whichever hand was used.
-            myController.rightHandPLerp = myController.StartCoroutine(myController.LerpValue(0, 3, 0.01f));
-            myController.leftHandPLerp = myController.StartCoroutine(myController.leftLerpValue(0, 3, 0.01f));
+            myController.rightHandPLerp = myController.StartCoroutine(myController.LerpRightPWeight(0, 3, 0.01f));
+            myController.leftHandPLerp = myController.StartCoroutine(myController.LerpLeftPWeight(0, 3, 0.01f));
             myController.leftStickTarget = null;
             myController.rightStickTarget = null;
         }

@@ -51,9 +51,9 @@ public class SauceControl : MonoBehaviour
         }
         saucing = false;
         sauce.PourSauce(false);
-        myController.rightHandPLerp = myController.StartCoroutine(myController.LerpValue(0,3,0.01f));
+        myController.rightHandPLerp = myController.StartCoroutine(myController.LerpRightPWeight(0,3,0.01f));
         myController.rightHandRLerp = myController.StartCoroutine(myController.LerpRightRWeight(0,3,0.01f));
-        myController.leftHandPLerp = myController.StartCoroutine(myController.leftLerpValue(0,3,0.01f));
+        myController.leftHandPLerp = myController.StartCoroutine(myController.LerpLeftPWeight(0,3,0.01f));
         myController.leftHandRLerp = myController.StartCoroutine(myController.LerpLeftRWeight(0,3,0.01f));
         GeneralMethods.ChangeLayer(gameObject, "Camera2", true);
         myController.leftStickTarget = null;
@@ -78,7 +78,7 @@ public class SauceControl : MonoBehaviour
             if(leftRotationLerp != null){
                 myController.StopCoroutine(leftRotationLerp);
             }
-            leftPositionLerp = myController.leftHandPLerp = myController.StartCoroutine(myController.leftLerpValue(1,3,0.01f));
+            leftPositionLerp = myController.leftHandPLerp = myController.StartCoroutine(myController.LerpLeftPWeight(1,3,0.01f));
             leftRotationLerp = myController.leftHandRLerp = myController.StartCoroutine(myController.LerpLeftRWeight(1,1.5f,0.01f));
             saucing = true;
             yield return leftRotationLerp;
@@ -96,7 +96,7 @@ public class SauceControl : MonoBehaviour
             if(rightRotationLerp != null){
                 myController.StopCoroutine(rightRotationLerp);
             }
-            rightPositionLerp = myController.rightHandPLerp = myController.StartCoroutine(myController.LerpValue(1,3,0.01f));
+            rightPositionLerp = myController.rightHandPLerp = myController.StartCoroutine(myController.LerpRightPWeight(1,3,0.01f));
             rightRotationLerp = myController.rightHandRLerp = myController.StartCoroutine(myController.LerpRightRWeight(1,1.5f,0.01f));
             saucing = true;
             yield return rightRotationLerp;
